@@ -1,0 +1,7 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+
+namespace GARVORO {
+    public abstract class ContentTypeReader1 : ContentTypeReader<string> {
+    }
+}
