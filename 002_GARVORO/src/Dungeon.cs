@@ -325,7 +325,7 @@ namespace GARVORO
             int i;
             int[] angu = { 0, 30, -30, 60, -60, 90, -90 };
 
-            Vector3 newPosition;
+            Vector3 newPosition = Game1.gameData.position;
 
             //キーボードの状態
             if (!Game1.mes.MesFlg)
@@ -731,7 +731,7 @@ namespace GARVORO
         public void DoMapDsp()
         {
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             int pX = 0;
             int pZ = 0;
@@ -854,7 +854,7 @@ namespace GARVORO
 
         private System.IO.FileStream OpenTitleFile(string filename, System.IO.FileMode mode, System.IO.FileAccess access)
         {
-            string titlePath = System.IO.Path.Combine(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation, filename);
+            string titlePath = System.IO.Path.Combine(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation, filename.Replace('\\', '/'));
             return System.IO.File.Open(titlePath, mode, access);
         }
 

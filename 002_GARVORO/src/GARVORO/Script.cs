@@ -95,7 +95,7 @@ namespace GARVORO
 		private FileStream OpenTitleFile(string filename, FileMode mode, FileAccess access)
 		{
 			try {
-				string path = Path.Combine(StorageContainer.TitleLocation, filename);
+				string path = Path.Combine(StorageContainer.TitleLocation, filename.Replace('\\', '/'));
 				return File.Open(path, mode, access);
 			} catch (Exception) {
 				throw;

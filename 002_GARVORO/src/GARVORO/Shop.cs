@@ -680,7 +680,7 @@ namespace GARVORO
 
         public void draw()
         {
-            Game1.spriteBatch.Begin();
+            Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             switch (Type)
             {
                 case 1:

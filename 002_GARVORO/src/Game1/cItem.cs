@@ -318,8 +318,8 @@ namespace GARVORO
             int i = 0;
             foreach (Item item in Game1.arrayItemKind)
             {
-                Microsoft.Xna.Framework.Graphics.Color[] blk = { new Microsoft.Xna.Framework.Graphics.Color(0, 0, 0, 255), new Microsoft.Xna.Framework.Graphics.Color(0, 0, 0, 50) };
-                Microsoft.Xna.Framework.Graphics.Color[] whi = { new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 255), new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 50) };
+                Microsoft.Xna.Framework.Color[] blk = { new Microsoft.Xna.Framework.Color(0, 0, 0, 255), new Microsoft.Xna.Framework.Color(0, 0, 0, 50) };
+                Microsoft.Xna.Framework.Color[] whi = { new Microsoft.Xna.Framework.Color(255, 255, 255, 255), new Microsoft.Xna.Framework.Color(255, 255, 255, 50) };
                 
                 int c;
                 int num = item.wBuyG;

@@ -131,7 +131,10 @@ namespace GARVORO
 		public Game1()
 			{
 			graphics = new GraphicsDeviceManager(this);
+			graphics.PreferredBackBufferHeight = 600;
 			Content.RootDirectory = "Content";
+			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+			Components.Add(space = new Space(this));
 			}
 
 
@@ -484,6 +487,7 @@ namespace GARVORO
 				Update(GameTime gameTime)
 			{
 		    MouseState mouseState = Mouse.GetState();
+			engineSe.Update(); engineVoice.Update();
 
 			if ( mes.MesFlg == false ) {
 				if ( bgm != null ) {
@@ -837,7 +841,7 @@ namespace GARVORO
 		/// </summary>
 		public static void DungeonDraw() {
 
-			graphics.GraphicsDevice.RenderState.DepthBufferEnable = true;
+			graphics.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
             gameData.dungeon.DoDraw(graphics, spriteBatch);
             gameData.dungeon.DoMapDsp();
             gameData.dungeon.DrawXZ(font);
@@ -1009,7 +1013,7 @@ namespace GARVORO
 		/// </summary>
 		public static void paraDraw() {
 			if ( battle.effect1Flg == false ) {
-				spriteBatch.Begin();
+				spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 				int n=0, px=0;
 				byte irb = 0;
 				int jump = 0;

@@ -2376,7 +2376,7 @@ namespace GARVORO
                 return;
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(battleBK[Game1.gameData.DungeonLvNow - 1], new Vector2(0, 0), Color.White);
 
@@ -2408,13 +2408,13 @@ namespace GARVORO
             {
                 Pc pcX = pcArray[pcNo] as Pc;
 
-                spriteBatch.Draw(mo.graShadow, new Vector2((float)(enemyX[count] - mo.gra.Width / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, (byte)enemyAB2[count]));
+                spriteBatch.Draw(mo.graShadow, new Vector2((float)(enemyX[count] - mo.gra.Width / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, enemyAB2[count]));
 
                 spriteBatch.Draw(mo.gra, new Vector2((float)(enemyX[count] - mo.gra.Width / 2), (float)(300 - mo.gra.Height / 2)), new Color(enemyRGB[count], enemyRGB[count], enemyRGB[count], (byte)enemyAB[count]));
 
-                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2 + 1), (float)(300 - mo.gra.Height / 2 + 1)), new Color(0, 0, 0, (byte)enemyAB2[count]));
+                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2 + 1), (float)(300 - mo.gra.Height / 2 + 1)), new Color(0, 0, 0, enemyAB2[count]));
 
-                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, (byte)enemyAB2[count]));
+                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, enemyAB2[count]));
 
                 count++;
             }
@@ -2429,7 +2429,7 @@ namespace GARVORO
                 {
                     case 7:
 
-                        spriteBatch.Draw(effect1, new Vector2(0, 0), new Color(255, 255, 255, (byte)(255 - effectCount)));
+                        spriteBatch.Draw(effect1, new Vector2(0, 0), new Color(255, 255, 255, 255 - effectCount));
 
                         break;
                     case 40:

@@ -848,7 +848,7 @@ namespace GARVORO
             player[0] = Game1.gameData.pcArray[0] as Pc;
 			player[1] = Game1.gameData.pcArray[1] as Pc;
 
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 			spriteBatch.Draw(texMenuWindow,new Vector2(0,0),Color.White);	//メニューウインドウ
 
