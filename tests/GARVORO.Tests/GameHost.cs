@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using GARVORO;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+// One Game1 for the whole run, on a thread of its own: MonoGame's GL context belongs to the thread that made it.
+// Tests run their code on that thread with Do(), step frames with Frames(), and press keys through MonoGame's
+// keyboard state (the SDL event loop does not run under RunOneFrame, so the keys set here are the keys Game1 sees).
+public sealed class GameHost : IDisposable
+{
+    public readonly string SaveRoot = Path.Combine(Path.GetTempPath(), "garvoro-tests-" + Environment.ProcessId);
+    private readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+    private readonly Thread thread;
+    private readonly List<Keys> keys = new List<Keys>();
+    public Game1 Game { get; private set; }
+
+    public GameHost()
+    {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveRoot);
+        Environment.SetEnvironmentVariable("ALSOFT_DRIVERS", "null");
+        thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+        thread.Start();
+        Do(() =>
+        {
+            Game = new Game1();
+            typeof(Keyboard).GetMethod("SetKeys", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { keys });
+            Game.RunOneFrame();
+        });
+    }
+
+    public T Do<T>(Func<T> f)
+    {
+        T result = default(T);
+        Exception error = null;
+        using (var done = new ManualResetEventSlim())
+        {
+            work.Add(() => { try { result = f(); } catch (Exception e) { error = e; } done.Set(); });
+            done.Wait();
+        }
+        if (error != null) throw new Exception("on the game thread", error);
+        return result;
+    }
+
+    public void Do(Action a) { Do(() => { a(); return 0; }); }
+
+    public void Frames(int n) { Do(() => { for (int i = 0; i < n; i++) Game.RunOneFrame(); }); }
+
+    // Runs frames until the condition holds; false if it never does.
+    public bool Until(Func<bool> condition, int maxFrames = 1200)
+    {
+        return Do(() =>
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++) Game.RunOneFrame();
+            return condition();
+        });
+    }
+
+    public void Hold(params Keys[] held) { Do(() => { keys.Clear(); keys.AddRange(held); }); }
+
+    // Holds the keys for two frames, then lets go for two.
+    public void Press(params Keys[] pressed)
+    {
+        Hold(pressed);
+        Frames(2);
+        Hold();
+        Frames(2);
+    }
+
+    public void Dispose()
+    {
+        work.CompleteAdding();
+        thread.Join();
+        try { Directory.Delete(SaveRoot, true); } catch (IOException) { }
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameHost>
+{
+}
