@@ -71,6 +71,36 @@ public sealed class GameHost : IDisposable
         Frames(2);
     }
 
+    // A new game's state, as LoadContent leaves it. The old state's script may still hold a file open
+    // (File.Open locks it); collecting lets its finalizer close it, as it would in a long game.
+    public void NewGame()
+    {
+        Do(() =>
+        {
+            Game1.gameData = null;
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Game1.gameData = new GameData(Game.Content);
+            Game1.gameData.TotalGold = 50;
+            Game1.gameData.dungeon.DoReadMapList();
+            Game1.gameData.dungeon.DoRead();
+            Game1.mes = new Mes();
+            Game1.oIns = new cIns();
+        });
+    }
+
+    // Presses Space until the condition holds (the script's page waits and the like); false if it never does.
+    public bool PushUntil(Func<bool> condition, int maxPresses = 60)
+    {
+        for (int i = 0; i < maxPresses; i++)
+        {
+            if (Do(condition)) return true;
+            Press(Keys.Space);
+            Frames(4);
+        }
+        return Do(condition);
+    }
+
     public void Dispose()
     {
         work.CompleteAdding();
