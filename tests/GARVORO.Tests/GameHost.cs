@@ -89,6 +89,21 @@ public sealed class GameHost : IDisposable
         });
     }
 
+    // The party as #PC_SET forms it: character data numbers, leader first.
+    public void SetParty(params int[] characterNos)
+    {
+        Do(() =>
+        {
+            Game1.gameData.pcArray.Clear();
+            foreach (int no in characterNos)
+            {
+                var pc = new Pc();
+                pc.Set(no);
+                Game1.gameData.pcArray.Add(pc);
+            }
+        });
+    }
+
     // Presses Space until the condition holds (the script's page waits and the like); false if it never does.
     public bool PushUntil(Func<bool> condition, int maxPresses = 60)
     {

@@ -485,7 +485,7 @@ namespace GARVORO
                                 }
                                 newDef += selected.protector.wDef;
                                 curAtk = pc.BukiAtk;
-                                if (selected.protector.wType == 2 && pc.BukiType == 6)
+                                if (selected.protector.wType == 2 && pc.BukiType == 5)
                                 {
                                     newAtk = 0;
                                     newHit = 0;
