@@ -71,7 +71,7 @@ public sealed class GameHost : IDisposable
         Frames(2);
     }
 
-    // A new game's state, as LoadContent leaves it. The old state's script may still hold a file open
+    // A new game's state, as LoadContent and Initialize leave it. The old state's script may still hold a file open
     // (File.Open locks it); collecting lets its finalizer close it, as it would in a long game.
     public void NewGame()
     {
@@ -82,6 +82,8 @@ public sealed class GameHost : IDisposable
             GC.WaitForPendingFinalizers();
             Game1.gameData = new GameData(Game.Content);
             Game1.gameData.TotalGold = 50;
+            Game1.gameData.angle = 180;
+            Game1.gameData.position = new Microsoft.Xna.Framework.Vector3(1.5f, 0.5f, 1.5f);
             Game1.gameData.dungeon.DoReadMapList();
             Game1.gameData.dungeon.DoRead();
             Game1.mes = new Mes();
