@@ -478,6 +478,7 @@ namespace GARVORO
                                 if (a == 0 && !(Game1.gameData.enemyOff))
                                 {
                                     Game1.battle.battleNo = 0;
+                                    Game1.battle.MonCount = 0;
                                     Game1.gameData.battleFlg = true;
 
                                     eEncount = 35;

@@ -14,21 +14,11 @@ public class DungeonTests
         this.host = host;
     }
 
-    // From the world map into dungeon 1 through common1's *Dun1_Enter, random encounters off (#ENEMY_OFF's switch).
     private void EnterDungeon1()
     {
         host.NewGame();
         host.SetParty(1, 3);
-        host.Do(() =>
-        {
-            Game1.gameData.DungeonLv = 1;
-            Game1.gameData.enemyOff = true;
-            Game1.gameData.scene = Game1.Scene.fldMap;
-            Game1.oIns.InsNo[0] = 1;
-        });
-        host.Press(Keys.Space);
-        Assert.True(host.PushUntil(() => Game1.gameData.scene == Game1.Scene.Dungeon));
-        host.Frames(2);
+        host.EnterDungeon(1);
     }
 
     private void Stand(int x, int z, float angle)

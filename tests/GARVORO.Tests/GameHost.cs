@@ -88,6 +88,10 @@ public sealed class GameHost : IDisposable
             Game1.gameData.dungeon.DoRead();
             Game1.mes = new Mes();
             Game1.oIns = new cIns();
+            Game1.battle = new Battle(Game1.spriteBatch, Game.Content, Game1.graphics, Game1.font, Game1.font2);
+            Game1.menuWindow = new MenuWindow(Game1.spriteBatch, Game.Content, Game1.graphics, Game1.font);
+            Game1.itemWindow = new ItemWindow();
+            Game1.magicWindow = new MagicWindow(Game.Content);
         });
     }
 
@@ -104,6 +108,21 @@ public sealed class GameHost : IDisposable
                 Game1.gameData.pcArray.Add(pc);
             }
         });
+    }
+
+    // From the world map into dungeon n through common1's *DunN_Enter, random encounters off (#ENEMY_OFF's switch).
+    public void EnterDungeon(int n)
+    {
+        Do(() =>
+        {
+            Game1.gameData.DungeonLv = Math.Max(Game1.gameData.DungeonLv, n);
+            Game1.gameData.enemyOff = true;
+            Game1.gameData.scene = Game1.Scene.fldMap;
+            Game1.oIns.InsNo[0] = n;
+        });
+        Press(Keys.Space);
+        Assert.True(PushUntil(() => Game1.gameData.scene == Game1.Scene.Dungeon));
+        Frames(2);
     }
 
     // Presses Space until the condition holds (the script's page waits and the like); false if it never does.

@@ -913,6 +913,7 @@ namespace GARVORO
                     break;
                 case 60:
                     battleMes2.Clear();
+                    HaniAllIni = 0;
                     pcData = pcBattleCommand[0] as Pc;
                     pcNo = pcData.number - 1;
 
@@ -1341,6 +1342,7 @@ namespace GARVORO
                     if (pc.MissFlg == true)
                     {
                         battleMes.Add("ミス！！");
+                        pc.kaishinFlg = false;
                         waitTime = 50;
                         battleNo = 85;
                         return;
@@ -1459,6 +1461,7 @@ namespace GARVORO
                         //色元に戻す
                         enemyAB[pcData.target] = 255;
                         battleEffectFlg2 = false;
+                        eDamJump = 0;
                         battleNo = 78;
                     }
                     else if (waitTime < 10)
@@ -1536,6 +1539,7 @@ namespace GARVORO
                                 }
                             }
                             monsterArray.RemoveAt(monCheckNo);
+                            enemyAB[monCheckNo] = enemyAB2[monCheckNo] = 255;
                             monCheckNo--;
                         }
                     }
