@@ -520,7 +520,7 @@ namespace GARVORO
 		{
 			get
 			{
-				return _Atk;
+				return str + this._BukiAtk + str/10 * str/10;
 			}
 		}
 		public int MHp

@@ -213,6 +213,11 @@ namespace GARVORO
                             {
                                 data.hp = data.hp + arrayItem.Point;
                             }
+                            if (itemType2 == 2) //全体
+                            {
+                                var other = Game1.gameData.pcArray[1 - KeyNo[4]] as Pc;
+                                other.hp = Math.Min(other.MHp, other.hp + arrayItem.Point);
+                            }
                             del = arrayItem.Del(2, arrayItem.wNo);
                             SwNo = 0;
                         }

@@ -793,12 +793,12 @@ namespace GARVORO
                                 pc.BukiHit = 0;
                                 pc.BukiCri = 0;
                                 pc.BukiHani = 0;
+                                pc.Dex -= pc.BukiPlus[0];
+                                pc.Agi -= pc.BukiPlus[1];
+                                pc.inte -= pc.BukiPlus[2];
                                 pc.BukiPlus[0] = 0;
                                 pc.BukiPlus[1] = 0;
                                 pc.BukiPlus[2] = 0;
-                                pc.Dex = pc.Dex;
-                                pc.Agi = pc.Agi;
-                                pc.inte = pc.inte;
 
 
 						    }
@@ -1022,7 +1022,7 @@ namespace GARVORO
 
 			    if (pc.BukiPlus[0] != 0)
 			    {
-			        spriteBatch.DrawString(font, "(" + (pc.BukiPlus[0]/10.0f).ToString("+0.0-0.0").PadLeft(4) + ")",
+			        spriteBatch.DrawString(font, "(" + (pc.BukiPlus[0]/10.0f).ToString("+0.00;-0.00").PadLeft(4) + ")",
 			            new Vector2(y + 70 + 1, dy + 1), Color.Black);
 			        if (pc.BukiPlus[0] > 0)
 			        {
@@ -1131,8 +1131,8 @@ namespace GARVORO
 				{
 					spriteBatch.DrawString(font, "つぎのレベルまで:",						new Vector2(q+1,dy2+1),Color.Black);
 					spriteBatch.DrawString(font, "つぎのレベルまで:",						new Vector2(q+0,dy2),Color.White);
-					spriteBatch.DrawString(font, (pc.exp.NextExp[pc.lv+1]).ToString().PadLeft(5),	new Vector2(yy+1,dy2+1),Color.Black);
-					spriteBatch.DrawString(font, (pc.exp.NextExp[pc.lv+1]).ToString().PadLeft(5),	new Vector2(yy+0,dy2),Color.White);
+					spriteBatch.DrawString(font, (pc.exp.NextExp[pc.lv+1]-pc.Exp).ToString().PadLeft(5),	new Vector2(yy+1,dy2+1),Color.Black);
+					spriteBatch.DrawString(font, (pc.exp.NextExp[pc.lv+1]-pc.Exp).ToString().PadLeft(5),	new Vector2(yy+0,dy2),Color.White);
 				}
 			}
 
