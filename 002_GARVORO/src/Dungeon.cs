@@ -33,8 +33,11 @@ namespace GARVORO
         private System.IO.StreamReader sr;
 
 
+        [System.Xml.Serialization.XmlArrayItem(typeof(int[]))]
         public ArrayList mapArrayList = new ArrayList();
+        [System.Xml.Serialization.XmlArrayItem(typeof(string[]))]
         public ArrayList mapTxtArrayList = new ArrayList();
+        [System.Xml.Serialization.XmlArrayItem(typeof(int[]))]
         public ArrayList mapPropArrayList = new ArrayList();
 
         private int eEncount = 30;

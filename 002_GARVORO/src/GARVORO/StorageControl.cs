@@ -342,6 +342,7 @@ namespace GARVORO
 
                 XmlSerializer xs = new XmlSerializer(typeof(GameData));
                 Game1.gameData = (GameData)xs.Deserialize(XmlReader.Create(stream));
+                Game1.gameData.dungeon.dungeonTxt(Game1.gameData.dungeonTxt);
 
                 if (Game1.gameData.bgm != "") {
                     //再生中なら止めて

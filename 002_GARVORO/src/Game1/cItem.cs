@@ -28,7 +28,9 @@ namespace GARVORO
         public int Point = 30;
         public bool Shop;
         public int Use;
+        [XmlIgnore]
         public Texture2D gShop;
+        [XmlIgnore]
         public Texture2D gra;
 
         private int wItemCnt;

@@ -23,6 +23,7 @@ namespace GARVORO
 		const int conImgHITCenter = 400;
 		const int conImgCRICenter = 400;
 		
+		[System.Xml.Serialization.XmlIgnore]
 		public Texture2D test99;//テスト用
 		//登録する項目データ。
 		public String name;			 

@@ -34,6 +34,7 @@ namespace GARVORO
 		public byte wHani;
 		public int Hit;
 		public int Critical;
+		[System.Xml.Serialization.XmlIgnore]
 		public Texture2D gShop;
 		public int wBukiSell;
 

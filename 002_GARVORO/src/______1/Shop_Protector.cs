@@ -19,6 +19,7 @@ namespace GARVORO
         public int wDef;
         public int wType;
         private int wProtectorCnt;
+        [System.Xml.Serialization.XmlIgnore]
         public Texture2D gShop;
 
         public void update()
