@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using GARVORO;
@@ -93,6 +94,12 @@ public sealed class GameHost : IDisposable
             Game1.itemWindow = new ItemWindow();
             Game1.magicWindow = new MagicWindow(Game.Content);
         });
+    }
+
+    // How many of an item (Type3, No) the party owns.
+    public static int Owned(int type3, int no)
+    {
+        return Game1.gameData.arrayItem.Cast<Item>().Where(i => i.Type3 == type3 && i.wNo == no).Sum(i => i.Amount);
     }
 
     // The party as #PC_SET forms it: character data numbers, leader first.

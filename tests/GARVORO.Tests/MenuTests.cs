@@ -18,10 +18,6 @@ public class MenuTests
         return (Pc)Game1.gameData.pcArray[i];
     }
 
-    private static int Owned(int type3, int no)
-    {
-        return Game1.gameData.arrayItem.Cast<Item>().Where(i => i.Type3 == type3 && i.wNo == no).Sum(i => i.Amount);
-    }
 
     // Larc and Iris in dungeon 1 with the given items (type, no), the menu opened with cancel.
     private void MenuInDungeon(params (int type, int no)[] items)
@@ -53,7 +49,7 @@ public class MenuTests
         {
             Assert.Equal(200, Member(0).hp);
             Assert.Equal(100, Member(1).hp);
-            Assert.Equal(1, Owned(2, 1));
+            Assert.Equal(1, GameHost.Owned(2, 1));
         });
         host.Frames(2);
         host.Press(Keys.Right);
@@ -63,7 +59,7 @@ public class MenuTests
         {
             Assert.Equal(300, Member(0).hp);
             Assert.Equal(240, Member(1).hp);
-            Assert.Equal(0, Owned(2, 3));
+            Assert.Equal(0, GameHost.Owned(2, 3));
         });
         host.Press(Keys.Escape);
         host.Press(Keys.Escape);
@@ -121,8 +117,8 @@ public class MenuTests
             Assert.Equal("グレートソード", Member(0).BukiName);
             Assert.Equal(0, Member(0).def);
             Assert.Equal(45 - 10, Member(0).Agi);
-            Assert.Equal(1, Owned(3, 3));
-            Assert.Equal(1, Owned(1, 2));
+            Assert.Equal(1, GameHost.Owned(3, 3));
+            Assert.Equal(1, GameHost.Owned(1, 2));
         });
         Equip(1);
         host.Do(() =>
@@ -131,7 +127,7 @@ public class MenuTests
             Assert.Equal(20, Member(0).def);
             Assert.Equal(45, Member(0).Agi);
             Assert.Equal(80 + 8 * 8, Member(0).Atk);
-            Assert.Equal(1, Owned(1, 5));
+            Assert.Equal(1, GameHost.Owned(1, 5));
         });
     }
 

@@ -25,10 +25,6 @@ public class ScriptTests
         Assert.True(host.PushUntil(() => Game1.gameData.scene == Game1.Scene.fldMap));
     }
 
-    private static int Herbs()
-    {
-        return Game1.gameData.arrayItem.Cast<Item>().Where(i => i.Type3 == 2 && i.wNo == 1).Sum(i => i.Amount);
-    }
 
     [Fact]
     public void FirstChoiceTakesIrisSetsTheFlagAndItsIfGivesASecondHerb()
@@ -38,7 +34,7 @@ public class ScriptTests
         {
             Assert.Equal(new[] { "ラルク", "アイリス" }, Game1.gameData.pcArray.Cast<Pc>().Select(p => p.name));
             Assert.True(Game1.gameData.flag_No[10]);
-            Assert.Equal(2, Herbs());
+            Assert.Equal(2, GameHost.Owned(2, 1));
             Assert.Equal(1, Game1.gameData.DayCount);
             Assert.Equal(1, Game1.gameData.DungeonLv);
         });
@@ -52,7 +48,7 @@ public class ScriptTests
         {
             Assert.Equal(new[] { "ラルク", "レイン" }, Game1.gameData.pcArray.Cast<Pc>().Select(p => p.name));
             Assert.False(Game1.gameData.flag_No[10]);
-            Assert.Equal(1, Herbs());
+            Assert.Equal(1, GameHost.Owned(2, 1));
             Assert.Equal(1, Game1.gameData.DayCount);
         });
     }

@@ -43,10 +43,6 @@ public class ShopTests
             .GetValue(host.Game.objShop)).Cast<Item>().Select(i => i.wName).ToArray());
     }
 
-    private static int Owned(int type3, int no)
-    {
-        return Game1.gameData.arrayItem.Cast<Item>().Where(i => i.Type3 == type3 && i.wNo == no).Sum(i => i.Amount);
-    }
 
     [Fact]
     public void BuyingAWeaponPaysItsPriceAndSellingItGivesItsSellPrice()
@@ -57,7 +53,7 @@ public class ShopTests
         host.Do(() =>
         {
             Assert.Equal(50 - 20, Game1.gameData.TotalGold);
-            Assert.Equal(1, Owned(1, 1));
+            Assert.Equal(1, GameHost.Owned(1, 1));
         });
         host.Press(Keys.Space);
         host.Press(Keys.Escape);
@@ -71,7 +67,7 @@ public class ShopTests
         host.Do(() =>
         {
             Assert.Equal(30 + 10, Game1.gameData.TotalGold);
-            Assert.Equal(0, Owned(1, 1));
+            Assert.Equal(0, GameHost.Owned(1, 1));
         });
     }
 
@@ -105,7 +101,7 @@ public class ShopTests
         host.Do(() =>
         {
             Assert.Equal(42, Game1.gameData.TotalGold);
-            Assert.Equal(99, Owned(2, 1));
+            Assert.Equal(99, GameHost.Owned(2, 1));
         });
     }
 
