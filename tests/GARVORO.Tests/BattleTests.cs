@@ -187,8 +187,8 @@ public class BattleTests
         host.Press(Keys.Up);
         Assert.True(host.Until(() => Game1.battle.battleNo == 37));
         host.Do(() => SetMonsterHp(1));
-        Attack(448, 398);
-        if (host.Do(() => MonsterHp().Length > 0)) Attack(448, 398);
+        // Battle rolls one to three monsters: each member attacks on every turn until none is left
+        for (int attacks = 0; attacks < 6 && host.Until(() => Game1.battle.battleNo == 37 || MonsterHp().Length == 0) && host.Do(() => MonsterHp().Length > 0); attacks++) Attack(448, 398);
         Assert.True(host.PushUntil(() => !Game1.gameData.battleFlg, 100));
         host.Frames(2);
         Assert.Equal(Game1.Scene.Dungeon, host.Do(() => Game1.gameData.scene));
