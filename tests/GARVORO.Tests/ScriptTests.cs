@@ -91,6 +91,20 @@ public class ScriptTests
     }
 
     [Fact]
+    public void AWeekDownIfPastItsWeekSkipsToEndIfWeek()
+    {
+        host.NewGame();
+        host.Do(() => { Game1.gameData.DayCount = 2; });
+        RunScript("*TEST", "*TEST\r\n#IF_WEEK_DOWN 1\r\n#FLAG_SET 20 ON\r\n#END_IF_WEEK\r\n#FLAG_SET 21 ON\r\n#FLDMAP\r\n");
+        Assert.True(host.PushUntil(() => Game1.gameData.scene == Game1.Scene.fldMap));
+        host.Do(() =>
+        {
+            Assert.False(Game1.gameData.flag_No[20]);
+            Assert.True(Game1.gameData.flag_No[21]);
+        });
+    }
+
+    [Fact]
     public void AnUnknownCommandShowsTheScriptError()
     {
         host.NewGame();

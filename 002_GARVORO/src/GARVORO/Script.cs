@@ -363,7 +363,7 @@ namespace GARVORO
 									String lastScr;
 									do {
 										script = lastScr = sr.ReadLine();
-									} while (lastScr != "#ENDIF_WEEK");
+									} while (lastScr != "#END_IF_WEEK");
 								}
 								Game1.gameData.textRunning = false;
 								break;
