@@ -116,6 +116,7 @@ namespace GARVORO
 
             StorageDevice storageDevice =
                 Guide.EndShowStorageDeviceSelector(ar);
+            if (storageDevice == null) return;
             StorageContainer container = storageDevice.OpenContainer("GARVOROData");
             switch (dataStatus)
             {
