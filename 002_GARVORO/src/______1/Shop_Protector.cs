@@ -115,6 +115,7 @@ namespace GARVORO
                         {
                             if (Game1.oIns.InsNo[4] == 0)
                             {
+                                Game1.oIns.InsNo[2] = 0;
                                 Game1.oIns.InsNo[4] = this.wProtectorCnt;
                             }
                             else
@@ -182,7 +183,6 @@ namespace GARVORO
                     }
                     pc.ProtectorDef[protector.wType] = protector.wDef;
                     pc.def = (pc.ProtectorDef[0] + pc.ProtectorDef[1]) + pc.ProtectorDef[2];
-                    pc.BukiType = protector.wType;
                     pc.ProtectorSell[protector.wType] = protector.wSellG;
                     Game1.gameData.pcArray[Game1.oIns.InsNo[3]] = pc;
                     Game1.gameData.TotalGold -= num2;
