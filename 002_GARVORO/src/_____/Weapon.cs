@@ -127,6 +127,7 @@ namespace GARVORO
                         {
                             if (Game1.oIns.InsNo[4] == 0)
                             {
+                                Game1.oIns.InsNo[2] = 0;
                                 Game1.oIns.InsNo[4] = wWeaponCnt;
                             }
                             else
@@ -172,6 +173,7 @@ namespace GARVORO
                     Pc P1 = Game1.gameData.pcArray[Game1.oIns.InsNo[3]] as Pc;
                     Weapon W1 = aryWeapon2[Game1.oIns.InsNo[4] - 1] as Weapon;
                     int Gold = 1, sa = 0;
+                    if (W1.wType == 5 && P1.ProtectorDef[2] != 0) { sa = P1.ProtectorSell[2]; }
 
                     if (W1.wBuyG - P1.BukiSell + sa <= 0) { Gold = 1; }
                     else { Gold = W1.wBuyG - P1.BukiSell + sa; }
