@@ -61,6 +61,19 @@ public class MenuTests
             Assert.Equal(240, Member(1).hp);
             Assert.Equal(0, GameHost.Owned(2, 3));
         });
+
+        // with the leader at full HP, the all-party tool still heals the hurt partner and is used up
+        host.Do(() => { Member(1).hp = 100; new Item().Add(2, 3); });
+        host.Frames(2);
+        host.Press(Keys.Right);
+        host.Press(Keys.Space);
+        host.Press(Keys.Space);
+        host.Do(() =>
+        {
+            Assert.Equal(300, Member(0).hp);
+            Assert.Equal(240, Member(1).hp);
+            Assert.Equal(0, GameHost.Owned(2, 3));
+        });
         host.Press(Keys.Escape);
         host.Press(Keys.Escape);
         Assert.Equal(Game1.Scene.Dungeon, host.Do(() => Game1.gameData.scene));

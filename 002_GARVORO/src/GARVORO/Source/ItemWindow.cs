@@ -186,6 +186,7 @@ namespace GARVORO
             if (Game1.keyInput("push", keyboardState, Game1.oldState, mouseState, Game1.mouseOldState) == true)
             {
                 Pc data = Game1.gameData.pcArray[KeyNo[4]] as Pc;
+                Pc other = Game1.gameData.pcArray[1 - KeyNo[4]] as Pc;
                 int del = 0;
                 switch (arrayItem.Type) //回復,ワープ
                 {
@@ -203,7 +204,7 @@ namespace GARVORO
                             del = arrayItem.Del(2, arrayItem.wNo);
                             SwNo = 0;
                         }
-                        else if (data.MHp > data.hp)
+                        else if (data.MHp > data.hp || (itemType2 == 2 && other.MHp > other.hp))
                         {
                             if(data.MHp < data.hp +arrayItem.Point)
                             {
@@ -215,7 +216,6 @@ namespace GARVORO
                             }
                             if (itemType2 == 2) //全体
                             {
-                                var other = Game1.gameData.pcArray[1 - KeyNo[4]] as Pc;
                                 other.hp = Math.Min(other.MHp, other.hp + arrayItem.Point);
                             }
                             del = arrayItem.Del(2, arrayItem.wNo);
