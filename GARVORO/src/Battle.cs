@@ -1037,7 +1037,7 @@ namespace GARVORO
                         int intHeal2 = 0;
                         if (pcData.job == 2)
                         {
-                            intHeal2 = (int)((float)pcData.ComMgcKouka * 1.5f);
+                            intHeal2 = (int)(pcData.ComMgcKouka * 1.5f);
                         }
                         else
                         {
@@ -1239,20 +1239,20 @@ namespace GARVORO
 
                         if (pc.kaishinFlg == true && pc.CriticalFlg == false)
                         {
-                            dblLastDam[pcData.number - 1] = (int)((float)dblLastDam[pcData.number - 1] * 1.2f);
+                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.2f);
                             battleMes.Add("かいしんのいちげき！！");
 
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
                         if (pc.CriticalFlg == true && pc.kaishinFlg == false)
                         {
-                            dblLastDam[pcData.number - 1] = (int)((float)dblLastDam[pcData.number - 1] * 1.2f);
+                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.2f);
                             battleMes.Add("クリティカルヒット！！");
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
                         if (pc.kaishinFlg == true && pc.CriticalFlg == true)
                         {
-                            dblLastDam[pcData.number - 1] = (int)((float)dblLastDam[pcData.number - 1] * 1.5f);
+                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.5f);
                             battleMes.Add("かいしんとクリティカル！！");
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
@@ -2412,13 +2412,13 @@ namespace GARVORO
             {
                 Pc pcX = pcArray[pcNo] as Pc;
 
-                spriteBatch.Draw(mo.graShadow, new Vector2((float)(enemyX[count] - mo.gra.Width / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, enemyAB2[count]));
+                spriteBatch.Draw(mo.graShadow, new Vector2(enemyX[count] - mo.gra.Width / 2, 300 - mo.gra.Height / 2), new Color(255, 255, 255, enemyAB2[count]));
 
-                spriteBatch.Draw(mo.gra, new Vector2((float)(enemyX[count] - mo.gra.Width / 2), (float)(300 - mo.gra.Height / 2)), new Color(enemyRGB[count], enemyRGB[count], enemyRGB[count], (byte)enemyAB[count]));
+                spriteBatch.Draw(mo.gra, new Vector2(enemyX[count] - mo.gra.Width / 2, 300 - mo.gra.Height / 2), new Color(enemyRGB[count], enemyRGB[count], enemyRGB[count], (byte)enemyAB[count]));
 
-                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2 + 1), (float)(300 - mo.gra.Height / 2 + 1)), new Color(0, 0, 0, enemyAB2[count]));
+                spriteBatch.DrawString(font, mo.name, new Vector2(enemyX[count] - font.MeasureString(mo.name).X / 2 + 1, 300 - mo.gra.Height / 2 + 1), new Color(0, 0, 0, enemyAB2[count]));
 
-                spriteBatch.DrawString(font, mo.name, new Vector2((float)(enemyX[count] - font.MeasureString(mo.name).X / 2), (float)(300 - mo.gra.Height / 2)), new Color(255, 255, 255, enemyAB2[count]));
+                spriteBatch.DrawString(font, mo.name, new Vector2(enemyX[count] - font.MeasureString(mo.name).X / 2, 300 - mo.gra.Height / 2), new Color(255, 255, 255, enemyAB2[count]));
 
                 count++;
             }

@@ -345,7 +345,7 @@ namespace GARVORO
 
             Magic wk;
 
-            int HpBarGaugeLength = (int)((float)(160f * pc0.hp / pc0.MHp)); //HPﾊﾞｰ用
+            int HpBarGaugeLength = (int)(160f * pc0.hp / pc0.MHp); //HPﾊﾞｰ用
             if (HpBarGaugeLength < 0) { HpBarGaugeLength = 0; }		//常時HP残量を表示する長さ(最大Xピクセル)
             spriteBatch.Draw(Game1.GraID[1], new Vector2(350, 170), new Rectangle?(new Rectangle(0, 0, 160, 10)), Color.White);	//gHpBar1			
             spriteBatch.Draw(Game1.GraID[0], new Vector2(350, 170), new Rectangle?(new Rectangle(0, 0, HpBarGaugeLength, 10)), Color.White);//gHpBar2	
@@ -356,7 +356,7 @@ namespace GARVORO
             spriteBatch.DrawString(font, (pc0.MHp / 10F).ToString("0.0"), new Vector2(461, 156), Color.Black);
             spriteBatch.DrawString(font, (pc0.MHp / 10F).ToString("0.0"), new Vector2(460, 155), Color.White);
 
-            int MpBarGaugeLength = (int)((float)(160f * pc0.mp / pc0.MMp));	//現在のMpの長さ(ゲージ)
+            int MpBarGaugeLength = (int)(160f * pc0.mp / pc0.MMp);	//現在のMpの長さ(ゲージ)
             if (MpBarGaugeLength < 0) { MpBarGaugeLength = 0; }		//常時MP残量を表示する長さ(最大Xピクセル)
             spriteBatch.Draw(Game1.GraID[1], new Vector2(520, 170), new Rectangle?(new Rectangle(0, 0, 160, 10)), Color.White);	//gMpBar1			
             spriteBatch.Draw(Game1.GraID[2], new Vector2(520, 170), new Rectangle?(new Rectangle(0, 0, MpBarGaugeLength, 10)), Color.White);//gMpBar2

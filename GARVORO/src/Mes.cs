@@ -124,7 +124,7 @@ namespace GARVORO
                     Game1.spriteBatch.DrawString(Game1.font, "戻る", new Vector2(300f, 250f), Color.White);
                     Game1.spriteBatch.DrawString(Game1.font, "ダンジョンから出る", new Vector2(301f, 281f), Color.Black);
                     Game1.spriteBatch.DrawString(Game1.font, "ダンジョンから出る", new Vector2(300f, 280f), Color.White);
-                    Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(275f, (float) (0xff + (this.KeyNo * 30))), Color.White);
+                    Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(275f, 255 + this.KeyNo * 30), Color.White);
                     break;
 
                 case 2:
@@ -161,7 +161,7 @@ namespace GARVORO
                     Game1.spriteBatch.DrawString(Game1.font, "いいえ", new Vector2(300f, 450f), Color.White);
                     Game1.spriteBatch.DrawString(Game1.font, "はい", new Vector2(301f, 481f), Color.Black);
                     Game1.spriteBatch.DrawString(Game1.font, "はい", new Vector2(300f, 480f), Color.White);
-                    Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(275f, (float) (0x1c7 + (this.KeyNo * 30))), Color.White);
+                    Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(275f, 455 + this.KeyNo * 30), Color.White);
                     break;
             }
             Game1.spriteBatch.End();

@@ -273,16 +273,16 @@ namespace GARVORO
 									Game1.gameData.position.Z = float.Parse(array[3]) + 0.5f;
 									switch (int.Parse(array[4])) {
 										case 1:
-											Game1.gameData.angle = (float)(0);
+											Game1.gameData.angle = 0;
 											break;
 										case 2:
-											Game1.gameData.angle = (float)90;
+											Game1.gameData.angle = 90;
 											break;
 										case 3:
-											Game1.gameData.angle = (float)180;
+											Game1.gameData.angle = 180;
 											break;
 										case 4:
-											Game1.gameData.angle = (float)270;
+											Game1.gameData.angle = 270;
 											break;
 									}
 									break;

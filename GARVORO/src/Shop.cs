@@ -316,10 +316,10 @@ namespace GARVORO
                 {
                     colorNo = 1;
                 }
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(51f, (float)(posY + 1)), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50f, (float)posY), textColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(301f, (float)(posY + 1)), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(300f, (float)posY), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(51f, posY + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50f, posY), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(301f, posY + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(300f, posY), textColors[colorNo]);
                 posY += 30;
                 row++;
             }
@@ -345,8 +345,8 @@ namespace GARVORO
                     {
                         string statName = "";
                         int classNo = 99;
-                        Game1.spriteBatch.DrawString(Game1.font, pc.name, new Vector2(401f, (float)(posY + 1)), Color.Black);
-                        Game1.spriteBatch.DrawString(Game1.font, pc.name, new Vector2(400f, (float)posY), Color.White);
+                        Game1.spriteBatch.DrawString(Game1.font, pc.name, new Vector2(401f, posY + 1), Color.Black);
+                        Game1.spriteBatch.DrawString(Game1.font, pc.name, new Vector2(400f, posY), Color.White);
                         bool canEquip = false;
                         posY += 30;
                         int type = Type;
@@ -540,50 +540,50 @@ namespace GARVORO
                             }
                             if (curAtk != newAtk)
                             {
-                                Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく", new Vector2(421f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく", new Vector2(420f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curAtk / 100f).ToString("0.00"), new Vector2(601f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curAtk / 100f).ToString("0.00"), new Vector2(600f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newAtk / 100f).ToString("0.00"), new Vector2(701f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newAtk / 100f).ToString("0.00"), new Vector2(700f, (float)posY), statColors[0]);
+                                Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく", new Vector2(421f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく", new Vector2(420f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (curAtk / 100f).ToString("0.00"), new Vector2(601f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (curAtk / 100f).ToString("0.00"), new Vector2(600f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (newAtk / 100f).ToString("0.00"), new Vector2(701f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (newAtk / 100f).ToString("0.00"), new Vector2(700f, posY), statColors[0]);
                                 posY += 30;
                             }
                             if (curDef != newDef)
                             {
-                                Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく", new Vector2(421f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく", new Vector2(420f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curDef / 100f).ToString("0.00"), new Vector2(601f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curDef / 100f).ToString("0.00"), new Vector2(600f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newDef / 100f).ToString("0.00"), new Vector2(701f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newDef / 100f).ToString("0.00"), new Vector2(700f, (float)posY), statColors[1]);
+                                Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく", new Vector2(421f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく", new Vector2(420f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (curDef / 100f).ToString("0.00"), new Vector2(601f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (curDef / 100f).ToString("0.00"), new Vector2(600f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (newDef / 100f).ToString("0.00"), new Vector2(701f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (newDef / 100f).ToString("0.00"), new Vector2(700f, posY), statColors[1]);
                                 posY += 30;
                             }
                             if (curHit != newHit)
                             {
-                                Game1.spriteBatch.DrawString(Game1.font, "ヒット", new Vector2(421f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "ヒット", new Vector2(420f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curHit / 100f).ToString("0.00"), new Vector2(601f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curHit / 100f).ToString("0.00"), new Vector2(600f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newHit / 100f).ToString("0.00"), new Vector2(701f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newHit / 100f).ToString("0.00"), new Vector2(700f, (float)posY), statColors[2]);
+                                Game1.spriteBatch.DrawString(Game1.font, "ヒット", new Vector2(421f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "ヒット", new Vector2(420f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (curHit / 100f).ToString("0.00"), new Vector2(601f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (curHit / 100f).ToString("0.00"), new Vector2(600f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (newHit / 100f).ToString("0.00"), new Vector2(701f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (newHit / 100f).ToString("0.00"), new Vector2(700f, posY), statColors[2]);
                                 posY += 30;
                             }
                             if (curCri != newCri)
                             {
-                                Game1.spriteBatch.DrawString(Game1.font, "クリティカル", new Vector2(421f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "クリティカル", new Vector2(420f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curCri / 100f).ToString("0.00"), new Vector2(601f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)curCri / 100f).ToString("0.00"), new Vector2(600f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, (float)posY), Color.White);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newCri / 100f).ToString("0.00"), new Vector2(701f, (float)(posY + 1)), Color.Black);
-                                Game1.spriteBatch.DrawString(Game1.font, ((float)newCri / 100f).ToString("0.00"), new Vector2(700f, (float)posY), statColors[3]);
+                                Game1.spriteBatch.DrawString(Game1.font, "クリティカル", new Vector2(421f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "クリティカル", new Vector2(420f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (curCri / 100f).ToString("0.00"), new Vector2(601f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (curCri / 100f).ToString("0.00"), new Vector2(600f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, posY), Color.White);
+                                Game1.spriteBatch.DrawString(Game1.font, (newCri / 100f).ToString("0.00"), new Vector2(701f, posY + 1), Color.Black);
+                                Game1.spriteBatch.DrawString(Game1.font, (newCri / 100f).ToString("0.00"), new Vector2(700f, posY), statColors[3]);
                                 posY += 30;
                             }
                             for (int k = 0; k < 3; k++)
@@ -619,14 +619,14 @@ namespace GARVORO
                                 }
                                 if (curPlus[k] != newPlus[k])
                                 {
-                                    Game1.spriteBatch.DrawString(Game1.font, statName, new Vector2(421f, (float)(1 + posY)), Color.Black);
-                                    Game1.spriteBatch.DrawString(Game1.font, statName, new Vector2(420f, (float)posY), Color.White);
-                                    Game1.spriteBatch.DrawString(Game1.font, ((float)curPlus[k] / 100f).ToString("0.00"), new Vector2(601f, (float)(1 + posY)), Color.Black);
-                                    Game1.spriteBatch.DrawString(Game1.font, ((float)curPlus[k] / 100f).ToString("0.00"), new Vector2(600f, (float)posY), Color.White);
-                                    Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, (float)(1 + posY)), Color.Black);
-                                    Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, (float)posY), Color.White);
-                                    Game1.spriteBatch.DrawString(Game1.font, ((float)newPlus[k] / 100f).ToString("0.00"), new Vector2(701f, (float)(1 + posY)), Color.Black);
-                                    Game1.spriteBatch.DrawString(Game1.font, ((float)newPlus[k] / 100f).ToString("0.00"), new Vector2(700f, (float)posY), statColors[k + 4]);
+                                    Game1.spriteBatch.DrawString(Game1.font, statName, new Vector2(421f, 1 + posY), Color.Black);
+                                    Game1.spriteBatch.DrawString(Game1.font, statName, new Vector2(420f, posY), Color.White);
+                                    Game1.spriteBatch.DrawString(Game1.font, (curPlus[k] / 100f).ToString("0.00"), new Vector2(601f, 1 + posY), Color.Black);
+                                    Game1.spriteBatch.DrawString(Game1.font, (curPlus[k] / 100f).ToString("0.00"), new Vector2(600f, posY), Color.White);
+                                    Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(661f, 1 + posY), Color.Black);
+                                    Game1.spriteBatch.DrawString(Game1.font, "→", new Vector2(660f, posY), Color.White);
+                                    Game1.spriteBatch.DrawString(Game1.font, (newPlus[k] / 100f).ToString("0.00"), new Vector2(701f, 1 + posY), Color.Black);
+                                    Game1.spriteBatch.DrawString(Game1.font, (newPlus[k] / 100f).ToString("0.00"), new Vector2(700f, posY), statColors[k + 4]);
                                     posY += 30;
                                 }
                             }
@@ -634,8 +634,8 @@ namespace GARVORO
                         else
                         {
                             posY += 30;
-                            Game1.spriteBatch.DrawString(Game1.font, "装備できません", new Vector2(451f, (float)(1 + posY)), Color.Black);
-                            Game1.spriteBatch.DrawString(Game1.font, "装備できません", new Vector2(450f, (float)posY), Color.White);
+                            Game1.spriteBatch.DrawString(Game1.font, "装備できません", new Vector2(451f, 1 + posY), Color.Black);
+                            Game1.spriteBatch.DrawString(Game1.font, "装備できません", new Vector2(450f, posY), Color.White);
                             posY += 90;
                         }
                         posY = 350;
@@ -644,7 +644,7 @@ namespace GARVORO
                 Game1.spriteBatch.DrawString(Game1.font, typeLabel + selected.Explanation, new Vector2(51f, 21f), Color.Black);
                 Game1.spriteBatch.DrawString(Game1.font, typeLabel + selected.Explanation, new Vector2(50f, 20f), Color.White);
             }
-            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(25f, (float)Game1.oIns.InsNo[5] * 30f + 55f), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1.0f), SpriteEffects.None, 0f);
+            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(25f, Game1.oIns.InsNo[5] * 30f + 55f), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1.0f), SpriteEffects.None, 0f);
         }
 
         public void wList2()
@@ -654,10 +654,10 @@ namespace GARVORO
             int row = 0;
             foreach (Item item in this.arrayItemShopSell)
             {
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(51f, (float)(posY + 1)), Color.Black);
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50f, (float)posY), Color.White);
-                Game1.spriteBatch.DrawString(Game1.font, "：" + item.Amount.ToString().PadLeft(2), new Vector2(351f, (float)(posY + 1)), Color.Black);
-                Game1.spriteBatch.DrawString(Game1.font, "：" + item.Amount.ToString().PadLeft(2), new Vector2(350f, (float)posY), Color.White);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(51f, posY + 1), Color.Black);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50f, posY), Color.White);
+                Game1.spriteBatch.DrawString(Game1.font, "：" + item.Amount.ToString().PadLeft(2), new Vector2(351f, posY + 1), Color.Black);
+                Game1.spriteBatch.DrawString(Game1.font, "：" + item.Amount.ToString().PadLeft(2), new Vector2(350f, posY), Color.White);
                 posY += 30;
                 row++;
             }
@@ -675,7 +675,7 @@ namespace GARVORO
                 Game1.spriteBatch.DrawString(Game1.font, selected.Explanation, new Vector2(51f, 21f), Color.Black);
                 Game1.spriteBatch.DrawString(Game1.font, selected.Explanation, new Vector2(50f, 20f), Color.White);
             }
-            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(25f, (float)Game1.oIns.InsNo[5] * 30f + 55f), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1.0f), SpriteEffects.None, 0f);
+            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(25f, Game1.oIns.InsNo[5] * 30f + 55f), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1.0f), SpriteEffects.None, 0f);
         }
 
         public void draw()
@@ -704,7 +704,7 @@ namespace GARVORO
                 Game1.spriteBatch.Draw(Game1.str[0], new Vector2(50f, 50f), Color.White);
                 Game1.spriteBatch.Draw(Game1.str[9], new Vector2(200f, 50f), Color.White);
                 Game1.spriteBatch.Draw(Game1.str[1], new Vector2(350f, 50f), Color.White);
-                Game1.spriteBatch.Draw(Game1.Cursole, new Vector2((float)(25 + 150 * Game1.oIns.InsNo[3]), 55f), Color.White);
+                Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(25 + 150 * Game1.oIns.InsNo[3], 55f), Color.White);
             }
             if (Game1.oIns.sta == 2)
             {

@@ -204,7 +204,7 @@ namespace GARVORO
             switch (pc.job)
             {
                 case 0:
-                    num = 0x63;
+                    num = 99;
                     break;
 
                 case 1:
@@ -253,10 +253,10 @@ namespace GARVORO
             {
                 Color[] shadowColors = new Color[2];
                 Color[] textColors = new Color[2];
-                shadowColors[0] = new Color(0, 0, 0, 0xff);
+                shadowColors[0] = new Color(0, 0, 0, 255);
                 shadowColors[1] = new Color(0, 0, 0, 50);
-                textColors[0] = new Color(0xff, 0xff, 0xff, 0xff);
-                textColors[1] = new Color(0xff, 0xff, 0xff, 50);
+                textColors[0] = new Color(255, 255, 255, 255);
+                textColors[1] = new Color(255, 255, 255, 50);
                 int price = 1;
                 int weaponSell = 0;
                 if (((pc.BukiType == 5) && (protector.wType == 2)) && (pc.BukiAtk != 0))
@@ -297,12 +297,12 @@ namespace GARVORO
                         typeName = "盾";
                         break;
                 }
-                Game1.spriteBatch.DrawString(Game1.font2, price.ToString().PadLeft(5) + "G", new Vector2(301f, (float) (y + 1)), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font2, price.ToString().PadLeft(5) + "G", new Vector2(300f, (float) y), textColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font2, "防 " + ((protector.wDef / 100f)).ToString("0.00"), new Vector2(371f, (float) (y + 1)), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font2, "防 " + ((protector.wDef / 100f)).ToString("0.00"), new Vector2(370f, (float) y), textColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font2, typeName, new Vector2(471f, (float) (y + 1)), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font2, typeName, new Vector2(470f, (float) y), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, price.ToString().PadLeft(5) + "G", new Vector2(301f, y + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, price.ToString().PadLeft(5) + "G", new Vector2(300f, y), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, "防 " + ((protector.wDef / 100f)).ToString("0.00"), new Vector2(371f, y + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, "防 " + ((protector.wDef / 100f)).ToString("0.00"), new Vector2(370f, y), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, typeName, new Vector2(471f, y + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, typeName, new Vector2(470f, y), textColors[colorNo]);
                 this.wBuyArray[index] = protector.wBuyG;
                 this.wProtectorCnt++;
                 y += 20;
@@ -314,15 +314,15 @@ namespace GARVORO
                 Color[] compareColors = new Color[2];
                 if (pc.ProtectorDef[selected.wType] > selected.wDef)
                 {
-                    compareColors[0] = new Color(0xff, 0, 0);
+                    compareColors[0] = new Color(255, 0, 0);
                 }
                 if (pc.ProtectorDef[selected.wType] == selected.wDef)
                 {
-                    compareColors[0] = new Color(0xff, 0xff, 0xff);
+                    compareColors[0] = new Color(255, 255, 255);
                 }
                 if (pc.ProtectorDef[selected.wType] < selected.wDef)
                 {
-                    compareColors[0] = new Color(0, 0, 0xff);
+                    compareColors[0] = new Color(0, 0, 255);
                 }
                 Game1.spriteBatch.DrawString(Game1.font2, pc.ProtectorName[selected.wType], new Vector2(201f, 21f), Color.Black);
                 Game1.spriteBatch.DrawString(Game1.font2, pc.ProtectorName[selected.wType], new Vector2(200f, 20f), Color.White);
@@ -337,14 +337,14 @@ namespace GARVORO
                     Game1.spriteBatch.DrawString(Game1.font2, pc.BukiName + "(ぶき)", new Vector2(501f, 41f), Color.Black);
                     Game1.spriteBatch.DrawString(Game1.font2, pc.BukiName + "(ぶき)", new Vector2(500f, 40f), Color.White);
                     Game1.spriteBatch.DrawString(Game1.font2, ((pc.BukiAtk / 100f)).ToString("0.00"), new Vector2(361f, 41f), Color.Black);
-                    Game1.spriteBatch.DrawString(Game1.font2, ((pc.BukiAtk / 100f)).ToString("0.00"), new Vector2(360f, 40f), new Color(0xff, 0, 0));
+                    Game1.spriteBatch.DrawString(Game1.font2, ((pc.BukiAtk / 100f)).ToString("0.00"), new Vector2(360f, 40f), new Color(255, 0, 0));
                     Game1.spriteBatch.DrawString(Game1.font2, "→", new Vector2(411f, 41f), Color.Black);
-                    Game1.spriteBatch.DrawString(Game1.font2, "→", new Vector2(410f, 40f), new Color(0xff, 0, 0));
+                    Game1.spriteBatch.DrawString(Game1.font2, "→", new Vector2(410f, 40f), new Color(255, 0, 0));
                     Game1.spriteBatch.DrawString(Game1.font2, "0.00", new Vector2(451f, 41f), Color.Black);
-                    Game1.spriteBatch.DrawString(Game1.font2, "0.00", new Vector2(450f, 40f), new Color(0xff, 0, 0));
+                    Game1.spriteBatch.DrawString(Game1.font2, "0.00", new Vector2(450f, 40f), new Color(255, 0, 0));
                 }
             }
-            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2((float) (((Game1.oIns.InsNo[2] * 140) + 50) - 0x19), (float) ((Game1.oIns.InsNo[4] * 20) + 0x37)), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+            Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(Game1.oIns.InsNo[2] * 140 + 50 - 25, Game1.oIns.InsNo[4] * 20 + 55), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
         }
 
         public void draw()
@@ -353,11 +353,11 @@ namespace GARVORO
             Game1.spriteBatch.Draw(this.gShop, new Vector2(0f, 0f), null, new Color(200, 200, 200), 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
             if (Game1.oIns.sta == 0)
             {
-                Game1.spriteBatch.Draw(Game1.str[5], new Vector2((float) Game1.oIns.x3[0], (float) Game1.oIns.y3[0]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+                Game1.spriteBatch.Draw(Game1.str[5], new Vector2(Game1.oIns.x3[0], Game1.oIns.y3[0]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
                 Pc pc = Game1.gameData.pcArray[1] as Pc;
-                Game1.spriteBatch.Draw(Game1.str[pc.charStrNo], new Vector2((float) Game1.oIns.x3[1], (float) Game1.oIns.y3[1]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
-                Game1.spriteBatch.Draw(Game1.str[1], new Vector2((float) Game1.oIns.x3[2], (float) Game1.oIns.y3[2]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
-                Game1.spriteBatch.Draw(Game1.Cursole, new Vector2((float) (Game1.oIns.x3[Game1.oIns.InsNo[3]] - 0x19), (float) (Game1.oIns.y3[Game1.oIns.InsNo[3]] + 5)), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+                Game1.spriteBatch.Draw(Game1.str[pc.charStrNo], new Vector2(Game1.oIns.x3[1], Game1.oIns.y3[1]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+                Game1.spriteBatch.Draw(Game1.str[1], new Vector2(Game1.oIns.x3[2], Game1.oIns.y3[2]), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+                Game1.spriteBatch.Draw(Game1.Cursole, new Vector2(Game1.oIns.x3[Game1.oIns.InsNo[3]] - 25, Game1.oIns.y3[Game1.oIns.InsNo[3]] + 5), null, Color.White, 0f, new Vector2(0f, 0f), new Vector2(1f, 1f), SpriteEffects.None, 0f);
             }
             if (Game1.oIns.sta == 2)
             {
