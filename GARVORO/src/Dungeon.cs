@@ -745,7 +745,7 @@ namespace GARVORO
             {
                 for (int j = ((int)Game1.gameData.position.Z) - 4; j <= ((int)Game1.gameData.position.Z) + 4; j++)
                 {
-                    if (l >= 0 && j >= 0 && j < 20 && l < 20)
+                    if (l >= 0 && j >= 0 && j < MAP_Z_MAX && l < MAP_X_MAX)
                     {
 
                         if (Game1.gameData.mapProp[j * MAP_X_MAX + l] == 1 || Game1.gameData.mapProp[j * MAP_X_MAX + l] == 2 || Game1.gameData.mapProp[j * MAP_X_MAX + l] == 3)
@@ -767,7 +767,7 @@ namespace GARVORO
                             {
                                 spriteBatch.Draw(Game1.AuMap[1], new Vector2(100 + 16 * pX, 200 + 16 * pZ), new Color(255, 255, 255, 100));
                             }
-                            if (j == 19 || Game1.gameData.map[(j + 1) * MAP_X_MAX + l] == 2)  //下
+                            if (j == MAP_Z_MAX - 1 || Game1.gameData.map[(j + 1) * MAP_X_MAX + l] == 2)  //下
                             {
                                 spriteBatch.Draw(Game1.AuMap[1], new Vector2(100 + 16 * pX, 200 + 16 * 1 + 16 * pZ), new Color(255, 255, 255, 100));
                             }
@@ -776,7 +776,7 @@ namespace GARVORO
                                 spriteBatch.Draw(Game1.AuMap[2], new Vector2(100 + 16 * pX, 200 + 16 * pZ), new Color(255, 255, 255, 100));
                             }
 
-                            if (l == 19 || Game1.gameData.map[j * MAP_X_MAX + (l + 1)] == 2) //右
+                            if (l == MAP_X_MAX - 1 || Game1.gameData.map[j * MAP_X_MAX + (l + 1)] == 2) //右
                             {
                                 spriteBatch.Draw(Game1.AuMap[2], new Vector2(100 + 16 * 1 + 16 * pX, 200 + 16 * pZ), new Color(255, 255, 255, 100));
                             }
@@ -907,7 +907,7 @@ namespace GARVORO
                         cnt++;
                         if (cnt2 == mapWidth)
                         {
-                            for (int j = 0; j < 20 - mapWidth; j++)
+                            for (int j = 0; j < MAP_X_MAX - mapWidth; j++)
                             {
                                 cnt++;
                             }

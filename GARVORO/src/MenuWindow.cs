@@ -1162,7 +1162,7 @@ namespace GARVORO
 					for(int y=0;y<((Game1.gameData.dungeon.MAP_Z_MAX+1));y++)
 					{
 						Vector3 pos=new Vector3(x,0,y);
-						if(pos.X>=0 && pos.Z>=0 && pos.Z<(20) && pos.X<(20))
+						if(pos.X>=0 && pos.Z>=0 && pos.Z<(Game1.gameData.dungeon.MAP_Z_MAX) && pos.X<(Game1.gameData.dungeon.MAP_X_MAX))
 						{
 							if(Game1.gameData.mapProp[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==1 ||
 								Game1.gameData.mapProp[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==2 ||
@@ -1184,7 +1184,7 @@ namespace GARVORO
 								{
 									spriteBatch.Draw(Game1.AuMap[1],new Vector2(50+16*xx,50+16*yy),new Color(255,255,255,100));
 								}
-								if(pos.Z==20-1 || Game1.gameData.map[(int)(pos.Z+1)*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==2)
+								if(pos.Z==Game1.gameData.dungeon.MAP_Z_MAX-1 || Game1.gameData.map[(int)(pos.Z+1)*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==2)
 								{
 									spriteBatch.Draw(Game1.AuMap[1],new Vector2(50+16*xx,50+16*yy+16),new Color(255,255,255,100));
 								}
@@ -1192,7 +1192,7 @@ namespace GARVORO
 								{
 									spriteBatch.Draw(Game1.AuMap[2],new Vector2(50+16*xx,50+16*yy),new Color(255,255,255,100));
 								}
-								if(pos.X==20-1 || Game1.gameData.map[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)(pos.X+1)]==2)
+								if(pos.X==Game1.gameData.dungeon.MAP_X_MAX-1 || Game1.gameData.map[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)(pos.X+1)]==2)
 								{
 									spriteBatch.Draw(Game1.AuMap[2],new Vector2(50+16*xx+16,50+16*yy),new Color(255,255,255,100));
 								}
