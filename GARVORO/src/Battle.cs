@@ -95,8 +95,8 @@ namespace GARVORO
         int monFight;
         public int irnd;
 
-        int[] dblLastDam = new int[2];
-        int[] dblLastDam2 = new int[2];
+        int[] intLastDam = new int[2];
+        int[] intLastDam2 = new int[2];
         int[] MgcPercent = new int[2];
         int effectCount = 0;
         Texture2D effect1;//画像
@@ -694,11 +694,11 @@ namespace GARVORO
 
                     if (pc47.ComType == 1)
                     {
-                        dblLastDam2[pcNo] = (int)((double)intLeftLength / (double)pc47.conPowBarMaxWidth * (double)pc47.Atk);
+                        intLastDam2[pcNo] = (int)((double)intLeftLength / (double)pc47.conPowBarMaxWidth * (double)pc47.Atk);
                     }
                     else
                     {
-                        dblLastDam2[pcNo] = (int)((double)intLeftLength / (double)pc47.conPowBarMaxWidth * (double)(pc47.Atk2 + pc47.ComMgcKouka));
+                        intLastDam2[pcNo] = (int)((double)intLeftLength / (double)pc47.conPowBarMaxWidth * (double)(pc47.Atk2 + pc47.ComMgcKouka));
                     }
                     if (intLeftLength >= pc47.conPowBarMaxWidth)
                     {
@@ -861,31 +861,31 @@ namespace GARVORO
                     //すばやさ取得
                     System.Console.WriteLine("-agi 先制");
 
-                    int emiage = 0;
-                    int kazuage = 0;
+                    int enemyAgi = 0;
+                    int partyAgi = 0;
 
                     foreach (Monster mo in monsterArray)
                     {
-                        emiage += mo.Agi;
+                        enemyAgi += mo.Agi;
                     }
                     //平均
-                    emiage = emiage / monsterArray.Count;
+                    enemyAgi = enemyAgi / monsterArray.Count;
 
                     int num = 0;
                     int num2 = 0;
 
                     foreach (Pc pcX in pcArray)
                     {
-                        kazuage += pcX.Agi;
+                        partyAgi += pcX.Agi;
                     }
 
-                    if (kazuage > emiage)
+                    if (partyAgi > enemyAgi)
                     {
                         System.Console.WriteLine("すばやさ味方");
                         num = 4;
                         num2 = 2;
                     }
-                    if (kazuage < emiage)
+                    if (partyAgi < enemyAgi)
                     {
                         System.Console.WriteLine("すばやさ敵");
                         num = 2;
@@ -1214,10 +1214,10 @@ namespace GARVORO
 
                         irnd = rnd2.Next(mo68.def) + 1;
 
-                        dblLastDam[pcData.number - 1] = (int)((double)dblLastDam2[pcData.number - 1] / 2 - (double)mo68.def / 4);
+                        intLastDam[pcData.number - 1] = (int)((double)intLastDam2[pcData.number - 1] / 2 - (double)mo68.def / 4);
 
-                        int iMax = dblLastDam[pcData.number - 1] * 7 / 6;
-                        int iMin = dblLastDam[pcData.number - 1] * 5 / 6;
+                        int iMax = intLastDam[pcData.number - 1] * 7 / 6;
+                        int iMin = intLastDam[pcData.number - 1] * 5 / 6;
 
                         if (iMax < 1)
                         {
@@ -1232,39 +1232,39 @@ namespace GARVORO
                             iMax = iMin;
                         }
 
-                        dblLastDam[pcData.number - 1] = rnd2.Next((iMax - iMin) + 1) + iMin;
+                        intLastDam[pcData.number - 1] = rnd2.Next((iMax - iMin) + 1) + iMin;
 
 
                         pc = Game1.gameData.pcArray[pcData.number - 1] as Pc;
 
                         if (pc.kaishinFlg == true && pc.CriticalFlg == false)
                         {
-                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.2f);
+                            intLastDam[pcData.number - 1] = (int)(intLastDam[pcData.number - 1] * 1.2f);
                             battleMes.Add("かいしんのいちげき！！");
 
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
                         if (pc.CriticalFlg == true && pc.kaishinFlg == false)
                         {
-                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.2f);
+                            intLastDam[pcData.number - 1] = (int)(intLastDam[pcData.number - 1] * 1.2f);
                             battleMes.Add("クリティカルヒット！！");
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
                         if (pc.kaishinFlg == true && pc.CriticalFlg == true)
                         {
-                            dblLastDam[pcData.number - 1] = (int)(dblLastDam[pcData.number - 1] * 1.5f);
+                            intLastDam[pcData.number - 1] = (int)(intLastDam[pcData.number - 1] * 1.5f);
                             battleMes.Add("かいしんとクリティカル！！");
                             Game1.gameData.pcArray[pcData.number - 1] = pc;
                         }
 
-                        if (dblLastDam[pcData.number - 1] <= 0)
+                        if (intLastDam[pcData.number - 1] <= 0)
                         {
-                            dblLastDam[pcData.number - 1] = 1;
+                            intLastDam[pcData.number - 1] = 1;
                         }
 
                         float fltMiman = Attribute(mo68, pcData);
                         MgcPercent[pcData.number - 1] = (int)fltMiman;
-                        dblLastDam[pcData.number - 1] = (int)((float)dblLastDam[pcData.number - 1] * (fltMiman / 100));
+                        intLastDam[pcData.number - 1] = (int)(intLastDam[pcData.number - 1] * (fltMiman / 100));
                     //ダメージ送りここまで ################################
 
                     if ((pcData.comHani != 1) || (pcData.target == 0))
@@ -1502,8 +1502,8 @@ namespace GARVORO
 
                     Monster mo70 = monsterArray[pcData.target] as Monster;
 
-                    battleMes.Add(mo70.name + "に" + ((float)dblLastDam[pcData.number - 1] / 10).ToString("0.0") + "のダメージをあたえた！！");
-                    mo70.hp = mo70.hp - dblLastDam[pcData.number - 1];
+                    battleMes.Add(mo70.name + "に" + ((float)intLastDam[pcData.number - 1] / 10).ToString("0.0") + "のダメージをあたえた！！");
+                    mo70.hp = mo70.hp - intLastDam[pcData.number - 1];
 
                     if ((pcData.comHani == 1) && (pcData.target < monsterArray.Count - 1))
                     {
@@ -2491,9 +2491,9 @@ namespace GARVORO
                     case 77:
                         //moが表示されている
 
-                        spriteBatch.DrawString(font2, ((float)dblLastDam[pcNo] / 10).ToString("0.0"), new Vector2(enemyX[pc.target] + 1, (300 + enemyFightY[pc.target] + eDamJump + 1)), Color.Black);
+                        spriteBatch.DrawString(font2, ((float)intLastDam[pcNo] / 10).ToString("0.0"), new Vector2(enemyX[pc.target] + 1, (300 + enemyFightY[pc.target] + eDamJump + 1)), Color.Black);
 
-                        spriteBatch.DrawString(font2, ((float)dblLastDam[pcNo] / 10).ToString("0.0"), new Vector2(enemyX[pc.target], (300 + enemyFightY[pc.target] + eDamJump)), Color.Red);
+                        spriteBatch.DrawString(font2, ((float)intLastDam[pcNo] / 10).ToString("0.0"), new Vector2(enemyX[pc.target], (300 + enemyFightY[pc.target] + eDamJump)), Color.Red);
 
                         if (pc.ComType == 2)
                         {

@@ -123,7 +123,7 @@ namespace GARVORO
 
 		//経過時間測定用変数
 		float time = 0;
-		int flame = 0;
+		int frame = 0;
 		float timeDsp = 0;
 		float timeDsp_fps = .0f;
 
@@ -775,10 +775,10 @@ namespace GARVORO
 
 				//経過時間測定
 				time += (float)gameTime.ElapsedGameTime.TotalSeconds;
-				flame++;
-				if (flame >= 60)  //測定開始から何フレーム
+				frame++;
+				if (frame >= 60)  //測定開始から何フレーム
 				{
-					flame = 0;
+					frame = 0;
 					timeDsp = time;    //コマ数表示用の値をここで更新しとく
 					timeDsp_fps = timeDsp / 60;
 					time = 0;

@@ -379,16 +379,15 @@ namespace GARVORO
                     wk = Game1.arrayMagicW[i] as Magic;
 
 
-                    Color[] c = new Color[2];
-                    Color[] c2 = new Color[2];
-                    c[0] = new Color(0, 0, 0, 255);
-                    c[1] = new Color(0, 0, 0, 50);
-                    c2[0] = new Color(255, 255, 255, 255);
-                    c2[1] = new Color(255, 255, 255, 50);
-                    int wkk = 0;
-                    wkk = 1;
-                    if (Game1.gameData.dungeonFlg && wk.Attribute == 5) wkk = 0;
-                    if (Game1.gameData.battleFlg) wkk = 0;
+                    Color[] shadowColors = new Color[2];
+                    Color[] textColors = new Color[2];
+                    shadowColors[0] = new Color(0, 0, 0, 255);
+                    shadowColors[1] = new Color(0, 0, 0, 50);
+                    textColors[0] = new Color(255, 255, 255, 255);
+                    textColors[1] = new Color(255, 255, 255, 50);
+                    int colorNo = 1;
+                    if (Game1.gameData.dungeonFlg && wk.Attribute == 5) colorNo = 0;
+                    if (Game1.gameData.battleFlg) colorNo = 0;
 
 
                     string mgctype = "";
@@ -403,10 +402,10 @@ namespace GARVORO
                     }
 
 
-                    spriteBatch.DrawString(font, "「" + mgctype + "」" + wk.Name + "", new Vector2(140 + k * 300 + 1, 230 + j * 30 + 1), c[wkk]);
-                    spriteBatch.DrawString(font, "「" + mgctype + "」" + wk.Name + "", new Vector2(140 + k * 300, 230 + j * 30), c2[wkk]);
-                    spriteBatch.DrawString(font, (wk.Mp / 10F).ToString("0.0"), new Vector2(350 + k * 300 + 1, 230 + j * 30 + 1), c[wkk]);
-                    spriteBatch.DrawString(font, (wk.Mp / 10F).ToString("0.0"), new Vector2(350 + k * 300, 230 + j * 30), c2[wkk]);
+                    spriteBatch.DrawString(font, "「" + mgctype + "」" + wk.Name + "", new Vector2(140 + k * 300 + 1, 230 + j * 30 + 1), shadowColors[colorNo]);
+                    spriteBatch.DrawString(font, "「" + mgctype + "」" + wk.Name + "", new Vector2(140 + k * 300, 230 + j * 30), textColors[colorNo]);
+                    spriteBatch.DrawString(font, (wk.Mp / 10F).ToString("0.0"), new Vector2(350 + k * 300 + 1, 230 + j * 30 + 1), shadowColors[colorNo]);
+                    spriteBatch.DrawString(font, (wk.Mp / 10F).ToString("0.0"), new Vector2(350 + k * 300, 230 + j * 30), textColors[colorNo]);
 
                     i++;
                 }//k
