@@ -154,11 +154,11 @@ namespace GARVORO
                 {
                     Pc pc = Game1.gameData.pcArray[Game1.oIns.InsNo[3]] as Pc;
                     Protector protector = aryProtector2[Game1.oIns.InsNo[4] - 1] as Protector;
-                    int num2 = 1;
-                    int num3 = 0;
+                    int price = 1;
+                    int weaponSell = 0;
                     if (((pc.BukiType == 5) && (protector.wType == 2)) && (pc.BukiAtk != 0))
                     {
-                        num3 = pc.BukiSell;
+                        weaponSell = pc.BukiSell;
                         switch (pc.job)
                         {
                             case 1:
@@ -173,19 +173,19 @@ namespace GARVORO
                                 break;
                         }
                     }
-                    if (((protector.wBuyG - pc.ProtectorSell[protector.wType]) + num3) <= 0)
+                    if (((protector.wBuyG - pc.ProtectorSell[protector.wType]) + weaponSell) <= 0)
                     {
-                        num2 = 1;
+                        price = 1;
                     }
                     else
                     {
-                        num2 = (protector.wBuyG - pc.ProtectorSell[protector.wType]) + num3;
+                        price = (protector.wBuyG - pc.ProtectorSell[protector.wType]) + weaponSell;
                     }
                     pc.ProtectorDef[protector.wType] = protector.wDef;
                     pc.def = (pc.ProtectorDef[0] + pc.ProtectorDef[1]) + pc.ProtectorDef[2];
                     pc.ProtectorSell[protector.wType] = protector.wSellG;
                     Game1.gameData.pcArray[Game1.oIns.InsNo[3]] = pc;
-                    Game1.gameData.TotalGold -= num2;
+                    Game1.gameData.TotalGold -= price;
                     Game1.oIns.sta = 2;
                     Game1.mes.No = 2;
                     Game1.mes.ini("");
@@ -198,46 +198,46 @@ namespace GARVORO
 
         private void Protector2Add(int No)
         {
-            int num = 0;
+            int Cls = 0;
             No *= 10;
             Pc pc = Game1.gameData.pcArray[Game1.oIns.InsNo[5]] as Pc;
             switch (pc.job)
             {
                 case 0:
-                    num = 99;
+                    Cls = 99;
                     break;
 
                 case 1:
-                    num = 0;
+                    Cls = 0;
                     break;
 
                 case 2:
-                    num = 4;
+                    Cls = 4;
                     break;
 
                 case 3:
-                    num = 1;
+                    Cls = 1;
                     break;
 
                 case 4:
-                    num = 2;
+                    Cls = 2;
                     break;
 
                 case 5:
-                    num = 3;
+                    Cls = 3;
                     break;
             }
             this.aryProtector2.Clear();
-            int num2 = 0;
+            int index = 0;
             foreach (Protector protector in this.aryProtector)
             {
-                if ((protector.wClassNo[0] && (num == 0)) || (protector.wClassNo[1] && (num == 1)) || (protector.wClassNo[2] && (num == 2)) || (protector.wClassNo[3] && (num == 3)) || (protector.wClassNo[4] && (num == 4)))
+                if ((protector.wClassNo[0] && (Cls == 0)) || (protector.wClassNo[1] && (Cls == 1)) || (protector.wClassNo[2] && (Cls == 2)) || (protector.wClassNo[3] && (Cls == 3)) || (protector.wClassNo[4] && (Cls == 4)))
                 {
-                    if ((No <= num2) && (num2 < (No + 10)))
+                    if ((No <= index) && (index < (No + 10)))
                     {
                         this.aryProtector2.Add(protector);
                     }
-                    num2++;
+                    index++;
                 }
             }
         }
