@@ -871,8 +871,8 @@ namespace GARVORO
                     //平均
                     enemyAgi = enemyAgi / monsterArray.Count;
 
-                    int num = 0;
-                    int num2 = 0;
+                    int partyMax = 0;
+                    int enemyMax = 0;
 
                     foreach (Pc pcX in pcArray)
                     {
@@ -882,20 +882,20 @@ namespace GARVORO
                     if (partyAgi > enemyAgi)
                     {
                         System.Console.WriteLine("すばやさ味方");
-                        num = 4;
-                        num2 = 2;
+                        partyMax = 4;
+                        enemyMax = 2;
                     }
                     if (partyAgi < enemyAgi)
                     {
                         System.Console.WriteLine("すばやさ敵");
-                        num = 2;
-                        num2 = 4;
+                        partyMax = 2;
+                        enemyMax = 4;
                     }
 
                     System.Console.WriteLine("すばやさ味方");
 
-                    int speed1 = rnd2.Next(num) + 1;
-                    int speed2 = rnd2.Next(num2) + 1;
+                    int speed1 = rnd2.Next(partyMax) + 1;
+                    int speed2 = rnd2.Next(enemyMax) + 1;
 
                     if (speed1 >= speed2)
                     {

@@ -320,24 +320,23 @@ namespace GARVORO
             int i = 0;
             foreach (Item item in Game1.arrayItemKind)
             {
-                Microsoft.Xna.Framework.Color[] blk = { new Microsoft.Xna.Framework.Color(0, 0, 0, 255), new Microsoft.Xna.Framework.Color(0, 0, 0, 50) };
-                Microsoft.Xna.Framework.Color[] whi = { new Microsoft.Xna.Framework.Color(255, 255, 255, 255), new Microsoft.Xna.Framework.Color(255, 255, 255, 50) };
+                Microsoft.Xna.Framework.Color[] shadowColors = { new Microsoft.Xna.Framework.Color(0, 0, 0, 255), new Microsoft.Xna.Framework.Color(0, 0, 0, 50) };
+                Microsoft.Xna.Framework.Color[] textColors = { new Microsoft.Xna.Framework.Color(255, 255, 255, 255), new Microsoft.Xna.Framework.Color(255, 255, 255, 50) };
                 
-                int c;
-                int num = item.wBuyG;
+                int colorNo;
                 if (Game1.gameData.TotalGold >= item.wBuyG)
                 {
-                    c = 0;
+                    colorNo = 0;
                 }
                 else
                 {
-                    c = 1;
+                    colorNo = 1;
                 }
 
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50 + 1, height + 1),  blk[c]);
-                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50, height), whi[c]);
-                Game1.spriteBatch.DrawString(Game1.font, num.ToString().PadLeft(5) + "G", new Vector2(300 + 1, height + 1),  blk[c]);
-                Game1.spriteBatch.DrawString(Game1.font, num.ToString().PadLeft(5) + "G", new Vector2(300, height), whi[c]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50 + 1, height + 1),  shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50, height), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wBuyG.ToString().PadLeft(5) + "G", new Vector2(300 + 1, height + 1),  shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wBuyG.ToString().PadLeft(5) + "G", new Vector2(300, height), textColors[colorNo]);
                 
                 height += 30;
                 i++;

@@ -307,7 +307,6 @@ namespace GARVORO
                 textColors[0] = new Color(255, 255, 255, 255);
                 textColors[1] = new Color(255, 255, 255, 50);
                 int colorNo = 0;
-                int wBuyG = item.wBuyG;
                 if (Game1.gameData.TotalGold >= item.wBuyG)
                 {
                     colorNo = 0;
@@ -318,8 +317,8 @@ namespace GARVORO
                 }
                 Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(51f, posY + 1), shadowColors[colorNo]);
                 Game1.spriteBatch.DrawString(Game1.font, item.wName, new Vector2(50f, posY), textColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(301f, posY + 1), shadowColors[colorNo]);
-                Game1.spriteBatch.DrawString(Game1.font, wBuyG.ToString().PadLeft(5) + "G", new Vector2(300f, posY), textColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wBuyG.ToString().PadLeft(5) + "G", new Vector2(301f, posY + 1), shadowColors[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font, item.wBuyG.ToString().PadLeft(5) + "G", new Vector2(300f, posY), textColors[colorNo]);
                 posY += 30;
                 row++;
             }
