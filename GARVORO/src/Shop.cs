@@ -34,8 +34,7 @@ namespace GARVORO
                     }
                     else if (Game1.keyInput("push", keyState, Game1.oldState, mouseState, Game1.mouseOldState))
                     {
-                        int ipos = Game1.oIns.InsNo[3];
-                        switch (ipos)
+                        switch (Game1.oIns.InsNo[3])
                         {
                             case 0:
                                 this.arrayItemKindShop.Clear();
@@ -47,8 +46,7 @@ namespace GARVORO
                                         int[] classNo = new int[2];
                                         bool canEquip = false;
                                         int pcIndex = 0;
-                                        int type = Type;
-                                        switch (type)
+                                        switch (Type)
                                         {
                                             case 1:
                                                 foreach (Pc pc in Game1.gameData.pcArray)
@@ -348,8 +346,7 @@ namespace GARVORO
                         Game1.spriteBatch.DrawString(Game1.font, pc.name, new Vector2(400f, posY), Color.White);
                         bool canEquip = false;
                         posY += 30;
-                        int type = Type;
-                        switch (type)
+                        switch (Type)
                         {
                             case 1:
                                 switch (pc.job)
@@ -587,8 +584,7 @@ namespace GARVORO
                             }
                             for (int k = 0; k < 3; k++)
                             {
-                                type = k;
-                                switch (type)
+                                switch (k)
                                 {
                                     case 0:
                                         statName = "きようさ";
