@@ -70,35 +70,35 @@ namespace GARVORO
             Game1.readContent.Texture2D(ref Game1.AuMap[4], "gDunSys\\AuMap5");
             Game1.readContent.Texture2D(ref Game1.AuMap[5], "gDunSys\\AuMap6");
 
-            Game1.readContent.Model(ref Game1.myModel, "Models\\1_Block");
-            Game1.readContent.Model(ref Game1.myModel2, "Models\\1_Floor");
-            Game1.readContent.Model(ref Game1.myModel3, "Models\\1_Down");
-            Game1.readContent.Model(ref Game1.myModel4, "Models\\1_Up");
-            Game1.readContent.Model(ref Game1.myModel5, "Models\\1_Ceiling");
+            Game1.readContent.Model(ref Game1.model1Block, "Models\\1_Block");
+            Game1.readContent.Model(ref Game1.model1Floor, "Models\\1_Floor");
+            Game1.readContent.Model(ref Game1.model1Down, "Models\\1_Down");
+            Game1.readContent.Model(ref Game1.model1Up, "Models\\1_Up");
+            Game1.readContent.Model(ref Game1.model1Ceiling, "Models\\1_Ceiling");
 
-            Game1.readContent.Model(ref Game1.myModel6, "Models\\2_Block");
-            Game1.readContent.Model(ref Game1.myModel7, "Models\\2_Floor");
-            Game1.readContent.Model(ref Game1.myModel8, "Models\\2_Down");
-            Game1.readContent.Model(ref Game1.myModel9, "Models\\2_Up");
-            Game1.readContent.Model(ref Game1.myModel10, "Models\\2_Ceiling");
+            Game1.readContent.Model(ref Game1.model2Block, "Models\\2_Block");
+            Game1.readContent.Model(ref Game1.model2Floor, "Models\\2_Floor");
+            Game1.readContent.Model(ref Game1.model2Down, "Models\\2_Down");
+            Game1.readContent.Model(ref Game1.model2Up, "Models\\2_Up");
+            Game1.readContent.Model(ref Game1.model2Ceiling, "Models\\2_Ceiling");
 
-            Game1.readContent.Model(ref Game1.myModel11, "Models\\3_Block");
-            Game1.readContent.Model(ref Game1.myModel12, "Models\\3_Floor");
-            Game1.readContent.Model(ref Game1.myModel13, "Models\\3_Down");
-            Game1.readContent.Model(ref Game1.myModel14, "Models\\3_Up");
-            Game1.readContent.Model(ref Game1.myModel15, "Models\\3_Ceiling");
+            Game1.readContent.Model(ref Game1.model3Block, "Models\\3_Block");
+            Game1.readContent.Model(ref Game1.model3Floor, "Models\\3_Floor");
+            Game1.readContent.Model(ref Game1.model3Down, "Models\\3_Down");
+            Game1.readContent.Model(ref Game1.model3Up, "Models\\3_Up");
+            Game1.readContent.Model(ref Game1.model3Ceiling, "Models\\3_Ceiling");
 
-            Game1.readContent.Model(ref Game1.myModel16, "Models\\4_Block");
-            Game1.readContent.Model(ref Game1.myModel17, "Models\\4_Floor");
-            Game1.readContent.Model(ref Game1.myModel18, "Models\\4_Down");
-            Game1.readContent.Model(ref Game1.myModel19, "Models\\4_Up");
-            Game1.readContent.Model(ref Game1.myModel20, "Models\\4_Ceiling");
+            Game1.readContent.Model(ref Game1.model4Block, "Models\\4_Block");
+            Game1.readContent.Model(ref Game1.model4Floor, "Models\\4_Floor");
+            Game1.readContent.Model(ref Game1.model4Down, "Models\\4_Down");
+            Game1.readContent.Model(ref Game1.model4Up, "Models\\4_Up");
+            Game1.readContent.Model(ref Game1.model4Ceiling, "Models\\4_Ceiling");
 
-            Game1.readContent.Model(ref Game1.myModel21, "Models\\5_Block");
-            Game1.readContent.Model(ref Game1.myModel22, "Models\\5_Floor");
-            Game1.readContent.Model(ref Game1.myModel23, "Models\\5_Up");
-            Game1.readContent.Model(ref Game1.myModel24, "Models\\5_Down");
-            Game1.readContent.Model(ref Game1.myModel25, "Models\\5_Ceiling");
+            Game1.readContent.Model(ref Game1.model5Block, "Models\\5_Block");
+            Game1.readContent.Model(ref Game1.model5Floor, "Models\\5_Floor");
+            Game1.readContent.Model(ref Game1.model5Up, "Models\\5_Up");
+            Game1.readContent.Model(ref Game1.model5Down, "Models\\5_Down");
+            Game1.readContent.Model(ref Game1.model5Ceiling, "Models\\5_Ceiling");
         }
 
         /// <summary>
@@ -122,19 +122,19 @@ namespace GARVORO
                             switch (Game1.gameData.DungeonLvNow)
                             {
                                 case 1:
-                                    DrawScene(Game1.myModel, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Block, new Vector3(i, 0, j));
                                     break;
                                 case 2:
-                                    DrawScene(Game1.myModel6, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Block, new Vector3(i, 0, j));
                                     break;
                                 case 3:
-                                    DrawScene(Game1.myModel11, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Block, new Vector3(i, 0, j));
                                     break;
                                 case 4:
-                                    DrawScene(Game1.myModel16, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Block, new Vector3(i, 0, j));
                                     break;
                                 case 5:
-                                    DrawScene(Game1.myModel21, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Block, new Vector3(i, 0, j));
                                     break;
                             }
 
@@ -144,24 +144,24 @@ namespace GARVORO
                             switch (Game1.gameData.DungeonLvNow)
                             {
                                 case 1:
-                                    DrawScene(Game1.myModel2, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel5, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 2:
-                                    DrawScene(Game1.myModel7, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel10, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 3:
-                                    DrawScene(Game1.myModel12, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel15, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 4:
-                                    DrawScene(Game1.myModel17, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel20, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 5:
-                                    DrawScene(Game1.myModel22, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel25, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Ceiling, new Vector3(i, 0, j));
                                     break;
                             }
 
@@ -172,24 +172,24 @@ namespace GARVORO
                             switch (Game1.gameData.DungeonLvNow)
                             {
                                 case 1:
-                                    DrawScene(Game1.myModel5, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel3, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Ceiling, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Down, new Vector3(i, 0, j));
                                     break;
                                 case 2:
-                                    DrawScene(Game1.myModel10, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel8, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Ceiling, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Down, new Vector3(i, 0, j));
                                     break;
                                 case 3:
-                                    DrawScene(Game1.myModel15, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel13, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Ceiling, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Down, new Vector3(i, 0, j));
                                     break;
                                 case 4:
-                                    DrawScene(Game1.myModel20, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel18, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Ceiling, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Down, new Vector3(i, 0, j));
                                     break;
                                 case 5:
-                                    DrawScene(Game1.myModel22, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel23, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Up, new Vector3(i, 0, j));
                                     break;
                             }
 
@@ -200,23 +200,23 @@ namespace GARVORO
                             switch (Game1.gameData.DungeonLvNow)
                             {
                                 case 1:
-                                    DrawScene(Game1.myModel2, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel4, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Up, new Vector3(i, 0, j));
                                     break;
                                 case 2:
-                                    DrawScene(Game1.myModel7, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel9, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Up, new Vector3(i, 0, j));
                                     break;
                                 case 3:
-                                    DrawScene(Game1.myModel12, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel14, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Up, new Vector3(i, 0, j));
                                     break;
                                 case 4:
-                                    DrawScene(Game1.myModel17, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel19, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Up, new Vector3(i, 0, j));
                                     break;
                                 case 5:
-                                    DrawScene(Game1.myModel24, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Down, new Vector3(i, 0, j));
                                     break;
                             }
 
@@ -226,24 +226,24 @@ namespace GARVORO
                             switch (Game1.gameData.DungeonLvNow)
                             {
                                 case 1:
-                                    DrawScene(Game1.myModel2, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel5, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model1Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 2:
-                                    DrawScene(Game1.myModel7, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel10, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model2Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 3:
-                                    DrawScene(Game1.myModel12, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel15, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model3Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 4:
-                                    DrawScene(Game1.myModel17, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel20, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model4Ceiling, new Vector3(i, 0, j));
                                     break;
                                 case 5:
-                                    DrawScene(Game1.myModel22, new Vector3(i, 0, j));
-                                    DrawScene(Game1.myModel25, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Floor, new Vector3(i, 0, j));
+                                    DrawScene(Game1.model5Ceiling, new Vector3(i, 0, j));
                                     break;
                             }
 

@@ -69,31 +69,31 @@ namespace GARVORO
 		public static int bonusPPlus = 25;
 
 		// モデル
-		public static Microsoft.Xna.Framework.Graphics.Model myModel;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel2;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel3;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel4;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel5;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel6;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel7;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel8;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel9;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel10;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel11;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel12;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel13;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel14;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel15;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel16;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel17;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel18;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel19;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel20;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel21;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel22;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel23;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel24;
-		public static Microsoft.Xna.Framework.Graphics.Model myModel25;
+		public static Microsoft.Xna.Framework.Graphics.Model model1Block;
+		public static Microsoft.Xna.Framework.Graphics.Model model1Floor;
+		public static Microsoft.Xna.Framework.Graphics.Model model1Down;
+		public static Microsoft.Xna.Framework.Graphics.Model model1Up;
+		public static Microsoft.Xna.Framework.Graphics.Model model1Ceiling;
+		public static Microsoft.Xna.Framework.Graphics.Model model2Block;
+		public static Microsoft.Xna.Framework.Graphics.Model model2Floor;
+		public static Microsoft.Xna.Framework.Graphics.Model model2Down;
+		public static Microsoft.Xna.Framework.Graphics.Model model2Up;
+		public static Microsoft.Xna.Framework.Graphics.Model model2Ceiling;
+		public static Microsoft.Xna.Framework.Graphics.Model model3Block;
+		public static Microsoft.Xna.Framework.Graphics.Model model3Floor;
+		public static Microsoft.Xna.Framework.Graphics.Model model3Down;
+		public static Microsoft.Xna.Framework.Graphics.Model model3Up;
+		public static Microsoft.Xna.Framework.Graphics.Model model3Ceiling;
+		public static Microsoft.Xna.Framework.Graphics.Model model4Block;
+		public static Microsoft.Xna.Framework.Graphics.Model model4Floor;
+		public static Microsoft.Xna.Framework.Graphics.Model model4Down;
+		public static Microsoft.Xna.Framework.Graphics.Model model4Up;
+		public static Microsoft.Xna.Framework.Graphics.Model model4Ceiling;
+		public static Microsoft.Xna.Framework.Graphics.Model model5Block;
+		public static Microsoft.Xna.Framework.Graphics.Model model5Floor;
+		public static Microsoft.Xna.Framework.Graphics.Model model5Up;
+		public static Microsoft.Xna.Framework.Graphics.Model model5Down;
+		public static Microsoft.Xna.Framework.Graphics.Model model5Ceiling;
 
 		// ゲーム情報
 		public static GameData gameData;
