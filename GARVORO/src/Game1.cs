@@ -221,11 +221,11 @@ namespace GARVORO
 		// BGMのバックアップ
 		public static String bgmBk = "";
 
-		Texture2D Title1;
-		Texture2D Title2;
-		Texture2D Title3;
-		Texture2D Title4;
-		Texture2D Title5;
+		Texture2D TitleZalneno;
+		Texture2D TitleBack;
+		Texture2D TitleStart;
+		Texture2D TitleEnd;
+		Texture2D TitleLoad;
 		int TitleMove = 0;
 		Texture2D WarningG;
 
@@ -373,11 +373,11 @@ namespace GARVORO
 
 			Cursole  = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\select");
 			BgBlack  = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gBK_Gr\\BGBLACK");
-			Title1 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\Zalneno");
-			Title2 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\title");
-			Title3 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titlestart");
-			Title4 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titleend");
-			Title5 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titleload");
+			TitleZalneno = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\Zalneno");
+			TitleBack = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\title");
+			TitleStart = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titlestart");
+			TitleEnd = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titleend");
+			TitleLoad = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\titleload");
 
 			objfldMap.fldMap1 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gBk_Gr\\Field1");
 			objfldMap.fldMap2 = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gBk_Gr\\Field2");
@@ -859,7 +859,7 @@ namespace GARVORO
 				case Scene.Title:
 
 					spriteBatch.Begin();
-					spriteBatch.Draw( Title1, new 	Vector2( 0, 0 ), Color.White );
+					spriteBatch.Draw( TitleZalneno, new 	Vector2( 0, 0 ), Color.White );
 					spriteBatch.End();
 
 					break;
@@ -993,15 +993,15 @@ namespace GARVORO
 				Title2_3()			// タイトル
 				{
 				spriteBatch.Begin();
-				spriteBatch.Draw( Title2, new Vector2( 0, 0 ), Color.White );
+				spriteBatch.Draw( TitleBack, new Vector2( 0, 0 ), Color.White );
 				if ( TitleMove == 0 ) {
-					spriteBatch.Draw( Title3, new Vector2( 319, 338 ), Color.White );
+					spriteBatch.Draw( TitleStart, new Vector2( 319, 338 ), Color.White );
 				}
 				if ( TitleMove == 1 ) {
-					spriteBatch.Draw( Title5, new Vector2( 319, 386 ), Color.White );
+					spriteBatch.Draw( TitleLoad, new Vector2( 319, 386 ), Color.White );
 				}
 				if ( TitleMove == 2 ) {
-					spriteBatch.Draw( Title4, new Vector2( 320, 435 ), Color.White );
+					spriteBatch.Draw( TitleEnd, new Vector2( 320, 435 ), Color.White );
 				}
 				spriteBatch.End();
 				}
