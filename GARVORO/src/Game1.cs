@@ -734,8 +734,7 @@ namespace GARVORO
 						case Scene.Exit:
                             BgmStop();
                             System.Console.WriteLine(bgm);
-							Pc pc11 = gameData.pcArray[1] as Pc;
-							rCharNo = cv.cv24(pc11);
+							rCharNo = cv.cv24(gameData.pcArray[1] as Pc);
 							gameData.scene = Scene.Exit2;
                             System.Console.WriteLine(bgm);
                             break;
@@ -1015,15 +1014,15 @@ namespace GARVORO
 			if ( battle.effect1Flg == false ) {
 				spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 				int n=0, px=0;
-				byte irb = 0;
+				byte brightness = 0;
 				int jump = 0;
-				int eff2 = 0;
+				int effectIndex = 0;
 				foreach ( Pc pc in gameData.pcArray ) {
 					if ( pc.hp < 1 ) {
-					    irb = 64;
+					    brightness = 64;
 					}
 					else {
-					    irb = 255;
+					    brightness = 255;
 					}
 
 
@@ -1040,13 +1039,12 @@ namespace GARVORO
 					}
 
 					spriteBatch.Draw( gra[ pc.charNo ], new Vector2( 220 + px, 20 + jump ),
-									  null, new Color( irb, irb, irb, (byte)pcAB[n] ),
+									  null, new Color( brightness, brightness, brightness, (byte)pcAB[n] ),
 									  0, new Vector2( 0, 0 ), 1, SpriteEffects.None, 1
 									 );
-                    Microsoft.Xna.Framework.Graphics.SpriteFont font0 = font;
 
-					spriteBatch.DrawString( font0, pc.name, new Vector2( 240 + px + 1, 81 ), Color.Black );
-					spriteBatch.DrawString( font0, pc.name, new Vector2( 240 + px,     80 ), Color.White );
+					spriteBatch.DrawString( font, pc.name, new Vector2( 240 + px + 1, 81 ), Color.Black );
+					spriteBatch.DrawString( font, pc.name, new Vector2( 240 + px,     80 ), Color.White );
 
 					spriteBatch.DrawString( font, "HP:  " + ((float)pc.hp / 10).ToString("0.0"), new Vector2( 240 + px + 1, 106 ), Color.Black );
 					spriteBatch.DrawString( font, "HP:  " + ((float)pc.hp / 10).ToString("0.0"), new Vector2( 240 + px,     105 ), Color.White );
@@ -1055,8 +1053,8 @@ namespace GARVORO
 					spriteBatch.DrawString( font, "MP:  " + ((float)pc.mp / 10).ToString("0.0"), new Vector2( 240 + px,     130 ), Color.White );
 
 					if ( battle.EffectPc > 0 ) {
-						eff2 = EffectNo( battle.EffectPc2 );
-						spriteBatch.Draw( eff[eff2].Name, new Vector2( 200 + 300 * (battle.EffectPc - 1), 25 ),
+						effectIndex = EffectNo( battle.EffectPc2 );
+						spriteBatch.Draw( eff[effectIndex].Name, new Vector2( 200 + 300 * (battle.EffectPc - 1), 25 ),
 									  		new Rectangle( battle.EffectX1 * 192, battle.EffectY1 * 192, 192, 192 ),
 									  		Color.White
 									 );
