@@ -482,7 +482,6 @@ namespace GARVORO
                             pc2.target = 0;
                             break;
                         case 3:
-                            Pc pc3 = Game1.gameData.pcArray[pcNo] as Pc;
                             Game1.itemWindow.SwNo = 0;
 
                             battleNo = 300;
@@ -599,7 +598,6 @@ namespace GARVORO
                     }
                     if (Game1.keyInput("cancel", ks, Game1.oldState, ms, Game1.mouseOldState) == true)
                     {
-                        Pc pc42 = Game1.gameData.pcArray[pcNo] as Pc;
                         barFlg = false;
                         monSelectFlg = true;
                         Game1.SePlay("A1_18278");
@@ -2426,8 +2424,6 @@ namespace GARVORO
             pc = pcArray[pcNo] as Pc;
 
                 int z;
-                int w;
-                int x;
 
                 switch (battleNo)
                 {

@@ -356,7 +356,6 @@ namespace GARVORO
         {
             var data = Game1.gameData.pcArray[KeyNo[0]] as Pc;
             var pc01 = Game1.gameData.pcArray[0] as Pc;
-            var pc02 = Game1.gameData.pcArray[1] as Pc;
             if (Mode == 0)//銅鏡の使用
             {
             }
@@ -463,7 +462,6 @@ namespace GARVORO
 
                 //ここでアイテムとPCを決定する
                 data.turn[0] = KeyNo[1];//選択したアイテム
-                var point = KeyNo[4];//捨てる数
                 Game1.battle.pcBattleCommand.Add(data);
                 SwNo = 99;
             }
@@ -496,7 +494,6 @@ namespace GARVORO
 
         void Draw10()
         {
-            var pcG = Game1.gameData.pcArray[KeyNo[0]] as Pc;
             int itemStart = KeyNo[5] * 20;
             spriteBatch.Draw(Game1.Window2, new Vector2(100, 50), Color.White);
             spriteBatch.Draw(Game1.Window1, new Vector2(100, 130), Color.White);
