@@ -883,12 +883,12 @@ namespace GARVORO
 				//-------------
 				case Scene.Title2://------------
 
-    				Title2_3();
+    				DrawTitleMenu();
 
 					break;
 				//-------------
 				case Scene.Title3:
-					Title2_3();
+					DrawTitleMenu();
 					break;
 				//-------------
 				case Scene.fldMap://----
@@ -989,7 +989,7 @@ namespace GARVORO
 
 
 		private void
-				Title2_3()			// タイトル
+				DrawTitleMenu()			// タイトル
 				{
 				spriteBatch.Begin();
 				spriteBatch.Draw( TitleBack, new Vector2( 0, 0 ), Color.White );

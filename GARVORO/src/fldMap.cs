@@ -285,7 +285,7 @@ namespace GARVORO
 
             Game1.spriteBatch.End();
 
-            Draw1_2();
+            DrawWeek();
         }//******************************************************
 
 
@@ -304,12 +304,12 @@ namespace GARVORO
 
             Game1.spriteBatch.End();
 
-            Draw1_2();
+            DrawWeek();
         }//******************************************************
 
 
         //******************************************************
-        public void Draw1_2()
+        public void DrawWeek()
         {
             Game1.spriteBatch.Begin();
 
