@@ -240,43 +240,43 @@ namespace GARVORO
                 color[0] = new Color(255, 255, 255, 255);//（アルファ値最大）
                 color[1] = new Color(255, 255, 255, 50);
 
-                int Gold = 1, No = 0, st = 0;
+                int Gold = 1, colorNo = 0, shieldSell = 0;
                 //・・・両手剣の時に入る、盾の下取り価格
-                if (Wp.wType == 5 && P1.ProtectorDef[2] != 0) { st = P1.ProtectorSell[2]; }
+                if (Wp.wType == 5 && P1.ProtectorDef[2] != 0) { shieldSell = P1.ProtectorSell[2]; }
 
-                if (Wp.wBuyG - P1.BukiSell + st <= 0) { Gold = 1; }
-                else { Gold = Wp.wBuyG - P1.BukiSell + st; }
+                if (Wp.wBuyG - P1.BukiSell + shieldSell <= 0) { Gold = 1; }
+                else { Gold = Wp.wBuyG - P1.BukiSell + shieldSell; }
 
 
-                if (Game1.gameData.TotalGold >= Wp.wBuyG - P1.BukiSell + st)
+                if (Game1.gameData.TotalGold >= Wp.wBuyG - P1.BukiSell + shieldSell)
                 {
-                    No = 0;
+                    colorNo = 0;
                     wBuyOK[z] = true;
                 }
                 else
                 {
-                    No = 1;
+                    colorNo = 1;
                     wBuyOK[z] = false;
                     //購入不可フラグで色を変更
                 }
 
                 //スプライトバッチDrawStringグレー表示
-                Game1.spriteBatch.DrawString(Game1.font2, Wp.wName, new Vector2(51, (y + 1)), kage[No]);              //武器名
-                Game1.spriteBatch.DrawString(Game1.font2, Wp.wName, new Vector2(50, y), color[No]);              //武器名
-                Game1.spriteBatch.DrawString(Game1.font2, Gold.ToString().PadLeft(5) + "G", new Vector2(301, (y + 1)), kage[No]);
-                Game1.spriteBatch.DrawString(Game1.font2, Gold.ToString().PadLeft(5) + "G", new Vector2(300, y), color[No]);
-                Game1.spriteBatch.DrawString(Game1.font2, "攻 " + (Wp.wAtk / 100f).ToString("0.00"), new Vector2(371, (y + 1)), kage[No]);
-                Game1.spriteBatch.DrawString(Game1.font2, "攻 " + (Wp.wAtk / 100f).ToString("0.00"), new Vector2(370, y), color[No]);
+                Game1.spriteBatch.DrawString(Game1.font2, Wp.wName, new Vector2(51, (y + 1)), kage[colorNo]);              //武器名
+                Game1.spriteBatch.DrawString(Game1.font2, Wp.wName, new Vector2(50, y), color[colorNo]);              //武器名
+                Game1.spriteBatch.DrawString(Game1.font2, Gold.ToString().PadLeft(5) + "G", new Vector2(301, (y + 1)), kage[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, Gold.ToString().PadLeft(5) + "G", new Vector2(300, y), color[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, "攻 " + (Wp.wAtk / 100f).ToString("0.00"), new Vector2(371, (y + 1)), kage[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, "攻 " + (Wp.wAtk / 100f).ToString("0.00"), new Vector2(370, y), color[colorNo]);
 
                 string Hani = "";
                 if (Wp.wHani == 0) { Hani = "単体"; }
                 if (Wp.wHani == 1) { Hani = "全体"; }
-                Game1.spriteBatch.DrawString(Game1.font2, Hani, new Vector2(436, (y + 1)), kage[No]);
-                Game1.spriteBatch.DrawString(Game1.font2, Hani, new Vector2(435, y), color[No]);
+                Game1.spriteBatch.DrawString(Game1.font2, Hani, new Vector2(436, (y + 1)), kage[colorNo]);
+                Game1.spriteBatch.DrawString(Game1.font2, Hani, new Vector2(435, y), color[colorNo]);
                 if (Wp.wType == 5)
                 {
-                    Game1.spriteBatch.DrawString(Game1.font2, "両手 ", new Vector2(476, (y + 1)), kage[No]);
-                    Game1.spriteBatch.DrawString(Game1.font2, "両手 ", new Vector2(475, y), color[No]);
+                    Game1.spriteBatch.DrawString(Game1.font2, "両手 ", new Vector2(476, (y + 1)), kage[colorNo]);
+                    Game1.spriteBatch.DrawString(Game1.font2, "両手 ", new Vector2(475, y), color[colorNo]);
                 }
 
                 int st2 = 0;
@@ -286,15 +286,15 @@ namespace GARVORO
                     if (Wp.wPlus[i] != 0)
                     {
 
-                        String SukimaName = "";
+                        String statName = "";
                         switch (i)
                         {
-                            case 0: SukimaName = "きようさ"; break;
-                            case 1: SukimaName = "すばやさ"; break;
-                            case 2: SukimaName = "かしこさ"; break;
+                            case 0: statName = "きようさ"; break;
+                            case 1: statName = "すばやさ"; break;
+                            case 2: statName = "かしこさ"; break;
                         }
-                        Game1.spriteBatch.DrawString(Game1.font2, SukimaName + " " + (Wp.wPlus[i] / 100f).ToString("+0.00;-0.00"), new Vector2(520 + st2 + 1, (y + 1)), kage[No]);
-                        Game1.spriteBatch.DrawString(Game1.font2, SukimaName + " " + (Wp.wPlus[i] / 100f).ToString("+0.00;-0.00"), new Vector2(520 + st2, y), color[No]);
+                        Game1.spriteBatch.DrawString(Game1.font2, statName + " " + (Wp.wPlus[i] / 100f).ToString("+0.00;-0.00"), new Vector2(520 + st2 + 1, (y + 1)), kage[colorNo]);
+                        Game1.spriteBatch.DrawString(Game1.font2, statName + " " + (Wp.wPlus[i] / 100f).ToString("+0.00;-0.00"), new Vector2(520 + st2, y), color[colorNo]);
                         st2 += 130;
                     }
                 }
