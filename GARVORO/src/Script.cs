@@ -49,8 +49,7 @@ namespace GARVORO
 
 		private void BkSet()
 		{
-			String lastString = script;
-			String[] array = lastString.Split(' ');
+			String[] array = script.Split(' ');
 			// 背景画像を指定
 			Game1.readContent.Texture2D(ref Game1.image, "gBk_Gr\\" + array[1]);
 			bkGroundFlg = true;
@@ -134,8 +133,7 @@ namespace GARVORO
 			}
 			if (script.Substring(0, 1) == "#") {
 				// コマンドの空白削除
-				String lastString = script;
-				String[] array = lastString.Split(' ');
+				String[] array = script.Split(' ');
 				for (int i = 0; i < array.Length; i++) {
 					mesScript += array[i];
 					mesScript += " ";
@@ -768,8 +766,7 @@ namespace GARVORO
 		/// </summary>
 		private void CharSet()
 		{
-			String lastString = script;
-			String[] array = lastString.Split(' ');
+			String[] array = script.Split(' ');
 			int charNo = int.Parse(array[1]) - 1;
 			Game1.readContent.Texture2D(ref Game1.charaImage[charNo], "gChara\\" + array[4]);
 			charaX[charNo] = int.Parse(array[2]);
