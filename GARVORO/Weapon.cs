@@ -351,7 +351,7 @@ namespace GARVORO
                 wList(Game1.oIns.InsNo[5]);
             }
 
-            Game1.spriteBatch.DrawString(Game1.font2, "Ｇ:".ToString(), new Vector2(701, 66), Color.Black);
+            Game1.spriteBatch.DrawString(Game1.font2, "Ｇ:", new Vector2(701, 66), Color.Black);
             Game1.spriteBatch.DrawString(Game1.font2, "Ｇ:", new Vector2(700, 65), Color.White);
             Game1.spriteBatch.DrawString(Game1.font2, Game1.gameData.TotalGold.ToString().PadLeft(5), new Vector2(731, 66), Color.Black);
             Game1.spriteBatch.DrawString(Game1.font2, Game1.gameData.TotalGold.ToString().PadLeft(5), new Vector2(730, 65), Color.White);
