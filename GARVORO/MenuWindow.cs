@@ -1162,7 +1162,7 @@ namespace GARVORO
 					for(int y=0;y<((Game1.gameData.dungeon.MAP_Z_MAX+1));y++)
 					{
 						Vector3 pos=new Vector3(x,0,y);
-						if(pos.X>=0 && pos.Z>=0 && pos.Z<(Game1.gameData.dungeon.MAP_Z_MAX) && pos.X<(Game1.gameData.dungeon.MAP_X_MAX))
+						if(pos.X>=0 && pos.Z>=0 && pos.Z<Game1.gameData.dungeon.MAP_Z_MAX && pos.X<Game1.gameData.dungeon.MAP_X_MAX)
 						{
 							if(Game1.gameData.mapProp[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==1 ||
 								Game1.gameData.mapProp[(int)pos.Z*Game1.gameData.dungeon.MAP_X_MAX+(int)pos.X]==2 ||
