@@ -250,6 +250,15 @@ namespace GARVORO
                     gold = 0;
                     battleMes2.Clear();
 
+                    Game1.BattleHpStart = 0;
+                    Game1.BattleHpResult = 0;
+
+                    for (int i = 0; i < Game1.gameData.pcArray.Count; i++)
+                    {
+                        Pc pcX = Game1.gameData.pcArray[i] as Pc;
+                        Game1.BattleHpStart += pcX.hp;
+                    }
+
                     battleNo = 7;
                     break;
                 case 7:
@@ -375,19 +384,10 @@ namespace GARVORO
 
                 case 13:
 
-                    Game1.BattleHpStart = 0;
-                    Game1.BattleHpResult = 0;
-
                     Finishing = 0;
                     
                     pcNo = 0;
                     pcBattleCommand.Clear();
-
-                    for (int i = 0; i < Game1.gameData.pcArray.Count; i++)
-                    {
-                        Pc pcX = Game1.gameData.pcArray[i] as Pc;
-                        Game1.BattleHpStart += pcX.hp;
-                    }
 
                     battleNo = 15;
 
@@ -830,7 +830,7 @@ namespace GARVORO
                         now = System.DateTime.Now;
                         rnd2 = new System.Random((int)now.Ticks);
                         now = System.DateTime.Now;
-                        System.Random rnd3 = new System.Random((int)now.Ticks);
+                        System.Random rnd3 = new System.Random(rnd2.Next());
 
                         int speed3 = rnd2.Next(max1) + 1;
                         int speed4 = rnd3.Next(max2) + 1;
@@ -876,6 +876,7 @@ namespace GARVORO
                     {
                         partyAgi += pcX.Agi;
                     }
+                    partyAgi = partyAgi / pcArray.Count;
 
                     if (partyAgi > enemyAgi)
                     {

@@ -423,7 +423,7 @@ namespace GARVORO
 				}
 				if (sa < -4)
 				{
-					x = 60;
+					x = 5;
 				}
 
 				this._imgHIT_Width = x;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using GARVORO;
@@ -116,6 +118,42 @@ public class BattleTests
             Assert.InRange(Game1.battle.intLastTekiDam, 10, 16);
             var pc = (Pc)Game1.gameData.pcArray[Game1.battle.irnd];
             Assert.Equal(pc.MHp - Game1.battle.intLastTekiDam, pc.hp);
+        });
+
+        // the next round keeps the party's hit points from the start of the battle
+        Assert.True(host.Until(() => Game1.battle.battleNo == 37));
+        Assert.Equal(host.Do(() => Game1.gameData.pcArray.Cast<Pc>().Sum(p => p.MHp)), host.Do(() => Game1.BattleHpStart));
+    }
+
+    [Fact]
+    public void AMonsterFasterThanThePartysAverageAgilityIsRatedTheFaster()
+    {
+        // a bat (すばやさ 6.0) against Larc and Iris (4.5 and 4.0)
+        StartBattle(2);
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Command(4);
+            Command(4);
+            Assert.True(host.Until(() => Game1.battle.battleNo == 60 || Game1.battle.battleNo == 130));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("すばやさ敵", log.ToString());
+    }
+
+    [Fact]
+    public void AMuchWeakerCasterGetsTheNarrowestMagicHitBar()
+    {
+        host.Do(() =>
+        {
+            var pc = new Pc();
+            pc.Set(3);
+            Assert.True(pc.imgHIT_Width(pc.inte + 5, 2) < pc.imgHIT_Width(pc.inte + 2, 2));
         });
     }
 
