@@ -152,7 +152,7 @@ namespace GARVORO
                     
                     item.Amount = 1;
                     Game1.gameData.arrayItem.Add(item);
-                    
+                    return (item.Amount);
                 }
             }
             return (-1);
@@ -252,10 +252,8 @@ namespace GARVORO
                 case 3:
                         //購入
                     Item item = Game1.arrayItemKind[(Game1.oIns.InsNo[4] - 1)] as Item;
-                    if (item.wBuyG <= Game1.gameData.TotalGold && item.Amount != 99)
+                    if (item.wBuyG <= Game1.gameData.TotalGold && item.Amount != 99 && item.Add(item.Type3, item.wNo) <= 99)
                         {
-                            item.Add(item.Type3, item.wNo);
-
                             Game1.gameData.TotalGold = Game1.gameData.TotalGold - item.wBuyG;
                             Game1.mes.No = 2;
                             Game1.mes.ini("");
@@ -349,7 +347,7 @@ namespace GARVORO
                         Item  item = Game1.arrayItemKind[(Game1.oIns.InsNo[4] - 1)] as Item;
                         foreach (Item item2 in Game1.gameData.arrayItem)
                         {
-                            if (item2.wNo == item.wNo)
+                            if (item2.wNo == item.wNo && item2.Type3 == item.Type3)
                             {
                                 y = item2.Amount;
                                 break;

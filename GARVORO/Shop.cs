@@ -92,6 +92,9 @@ namespace GARVORO
                                                 {
                                                     switch (pc2.job)
                                                     {
+                                                        case 0:
+                                                            classNo[pcIndex] = 99;
+                                                            break;
                                                         case 1:
                                                             classNo[pcIndex] = 0;
                                                             break;
@@ -492,6 +495,8 @@ namespace GARVORO
                                     curPlus[0] = pc.BukiPlus[0];
                                     curPlus[1] = pc.BukiPlus[1];
                                     curPlus[2] = pc.BukiPlus[2];
+                                    curHit = pc.BukiHit;
+                                    curCri = pc.BukiCri;
                                 }
                                 else
                                 {

@@ -248,7 +248,7 @@ namespace GARVORO
                 else { Gold = Wp.wBuyG - P1.BukiSell + shieldSell; }
 
 
-                if (Game1.gameData.TotalGold >= Wp.wBuyG - P1.BukiSell + shieldSell)
+                if (Game1.gameData.TotalGold >= Gold)
                 {
                     colorNo = 0;
                     wBuyOK[z] = true;
@@ -319,6 +319,7 @@ namespace GARVORO
                 Game1.spriteBatch.DrawString(Game1.font2, W2.wName, new Vector2(500, 20), Color.White);
 
                 Color[] color = new Color[2];
+                color[0] = Color.White;
 
                 Game1.spriteBatch.DrawString(Game1.font2, (P1.BukiAtk / 100f).ToString("0.00"), new Vector2(361, 21), Color.Black);//威力
                 Game1.spriteBatch.DrawString(Game1.font2, (P1.BukiAtk / 100f).ToString("0.00"), new Vector2(360, 20), color[0]);

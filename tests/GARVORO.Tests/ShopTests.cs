@@ -102,6 +102,7 @@ public class ShopTests
         {
             Assert.Equal(42, Game1.gameData.TotalGold);
             Assert.Equal(99, GameHost.Owned(2, 1));
+            Assert.Equal(1, new Item().Add(2, 2));
         });
     }
 
@@ -123,5 +124,11 @@ public class ShopTests
         EnterShop(Game1.Scene.item, 3);
         host.Press(Keys.Space);
         Assert.Equal(new[] { "やくそう", "ポーション", "いやしの香", "帰還の羽" }, BuyList());
+
+        // a party with no job (job 0) can equip no armor
+        EnterShop(Game1.Scene.armor, 1, 3);
+        host.Do(() => { foreach (Pc pc in Game1.gameData.pcArray) pc.job = 0; });
+        host.Press(Keys.Space);
+        Assert.Empty(BuyList());
     }
 }
