@@ -274,6 +274,10 @@ namespace GARVORO
                 if (KeyNo[1] >= Game1.gameData.arrayItem.Count && KeyNo[1] > 0)//アイテム数
                 {
                     KeyNo[1] = Game1.gameData.arrayItem.Count - 1;//アイテム数
+                    KeyNo[5] = KeyNo[1] / 20;
+                    KeyNo[6] = KeyNo[1] % 20;
+                    KeyNo[3] = KeyNo[1] % 2;
+                    KeyNo[2] = KeyNo[6] / 2;
                 }
             }
             if (Game1.keyInput("cancel", keyboardState, Game1.oldState, mouseState, Game1.mouseOldState) == true)

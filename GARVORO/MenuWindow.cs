@@ -260,6 +260,8 @@ namespace GARVORO
 		        {
 		            Game1.SePlay("A1_18278"); //キャンセル
 		            prim = 70;
+		            Game1.oldState = keystate;
+		            Game1.mouseOldState = mouseState;
 		        }
 		        if (Game1.keyInput("push", keystate, Game1.oldState, mouseState, Game1.mouseOldState))
 		        {
@@ -431,6 +433,9 @@ namespace GARVORO
                             Pc pc = Game1.gameData.pcArray[primSelect[2]] as Pc;
                             switch (pc.job)
                             {
+                                case 0://ビショップ
+                                    jobClass = 99;
+                                    break;
                                 case 1://ファイター
                                     jobClass = 0;
                                     break;
@@ -1257,12 +1262,12 @@ namespace GARVORO
 				{	//攻撃力のパラメーター変化
 					Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく",			new Vector2(31, yy+1), Color.Black);
 					Game1.spriteBatch.DrawString(Game1.font, "こうげきりょく",			new Vector2(30, yy), Color.White);
-					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk1/100.0f).ToString("0.00"),new Vector2(211, yy+1), Color.Black);
-					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk1/100.0f).ToString("0.00"),new Vector2(210, yy), Color.White);
+					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk1/10.0f).ToString("0.0"),new Vector2(211, yy+1), Color.Black);
+					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk1/10.0f).ToString("0.0"),new Vector2(210, yy), Color.White);
 					Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(271, yy+1), Color.Black);
 					Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(270, yy), Color.White);
-					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk2/100.0f).ToString("0.00"),new Vector2(311, yy+1), Color.Black);
-					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk2/100.0f).ToString("0.00"),new Vector2(310, yy), col[0]);
+					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk2/10.0f).ToString("0.0"),new Vector2(311, yy+1), Color.Black);
+					Game1.spriteBatch.DrawString(Game1.font, (PcBukiAtk2/10.0f).ToString("0.0"),new Vector2(310, yy), col[0]);
 					yy+=30;
 				}
 
@@ -1270,12 +1275,12 @@ namespace GARVORO
 				{//守備力のパラメーター変化
 					Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく",		new Vector2(31, yy+1), Color.Black);
 					Game1.spriteBatch.DrawString(Game1.font, "ぼうぎょりょく",		new Vector2(30, yy), Color.White);
-					Game1.spriteBatch.DrawString(Game1.font, (PcProtector1/100.0f).ToString("0.00"),new Vector2(211, yy+1), Color.Black);
-					Game1.spriteBatch.DrawString(Game1.font, (PcProtector1/100.0f).ToString("0.00"),new Vector2(210, yy), Color.White);
+					Game1.spriteBatch.DrawString(Game1.font, (PcProtector1/10.0f).ToString("0.0"),new Vector2(211, yy+1), Color.Black);
+					Game1.spriteBatch.DrawString(Game1.font, (PcProtector1/10.0f).ToString("0.0"),new Vector2(210, yy), Color.White);
 					Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(271, yy+1), Color.Black);
 					Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(270, yy), Color.White);
-					Game1.spriteBatch.DrawString(Game1.font, (PcProtector2/100.0f).ToString("0.00"),new Vector2(311, yy+1), Color.Black);
-					Game1.spriteBatch.DrawString(Game1.font, (PcProtector2/100.0f).ToString("0.00"),new Vector2(310, yy), col[1]);
+					Game1.spriteBatch.DrawString(Game1.font, (PcProtector2/10.0f).ToString("0.0"),new Vector2(311, yy+1), Color.Black);
+					Game1.spriteBatch.DrawString(Game1.font, (PcProtector2/10.0f).ToString("0.0"),new Vector2(310, yy), col[1]);
 					yy+=30;
 				}
 				if(PcHit1!=PcHit2)
@@ -1312,7 +1317,7 @@ namespace GARVORO
 							case 0:
 								Game1.spriteBatch.DrawString(Game1.font, "きようさ",	new Vector2(31, 1+yy), Color.Black);
 								Game1.spriteBatch.DrawString(Game1.font, "きようさ",	new Vector2(30, yy), Color.White);
-								if(pc.Dex-PcBukiPlus2[x]<0)
+								if(pc.Dex+PcBukiPlus2[x]<0)
 								{
 									PcBukiPlus2[x]=-pc.Dex;
 								}
@@ -1320,7 +1325,7 @@ namespace GARVORO
 							case 1:
 								Game1.spriteBatch.DrawString(Game1.font, "すばやさ",	new Vector2(31, 1+yy), Color.Black);
 								Game1.spriteBatch.DrawString(Game1.font, "すばやさ",	new Vector2(30, yy), Color.White);
-								if(pc.Agi-PcBukiPlus2[x]<0)
+								if(pc.Agi+PcBukiPlus2[x]<0)
 								{
 									PcBukiPlus2[x]=-pc.Agi;
 								}
@@ -1328,19 +1333,19 @@ namespace GARVORO
 							case 2:
 								Game1.spriteBatch.DrawString(Game1.font, "かしこさ",	new Vector2(31, 1+yy), Color.Black);
 								Game1.spriteBatch.DrawString(Game1.font, "かしこさ",	new Vector2(30, yy), Color.White);
-								if(pc.inte-PcBukiPlus2[x]<0)
+								if(pc.inte+PcBukiPlus2[x]<0)
 								{
 									PcBukiPlus2[x]=-pc.inte;
 								}
 								break;
 						}
-						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus1[x]/100.0f).ToString("0.00"),new Vector2(211, 1+yy), Color.Black);
-						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus1[x]/100.0f).ToString("0.00"),new Vector2(210, yy), Color.White);
+						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus1[x]/10.0f).ToString("0.0"),new Vector2(211, 1+yy), Color.Black);
+						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus1[x]/10.0f).ToString("0.0"),new Vector2(210, yy), Color.White);
 						Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(271, 1+yy), Color.Black);
 						Game1.spriteBatch.DrawString(Game1.font, "→",									new Vector2(270,     yy), Color.White);
-						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus2[x]/100.0f).ToString("0.00"),
+						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus2[x]/10.0f).ToString("0.0"),
 							new Vector2(311, 1+yy), Color.Black);
-						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus2[x]/100.0f).ToString("0.00"),
+						Game1.spriteBatch.DrawString(Game1.font, (PcBukiPlus2[x]/10.0f).ToString("0.0"),
 							new Vector2(310, 0+yy), col[x+4]);
 						yy+=30;
 					}

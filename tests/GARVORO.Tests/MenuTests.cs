@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using GARVORO;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -80,6 +82,27 @@ public class MenuTests
     }
 
     [Fact]
+    public void UsingTheLastWarpToolInTheListLeavesTheCursorOnTheItemItSelects()
+    {
+        MenuInDungeon((2, 1), (2, 4));
+        Entry(0);
+        host.Press(Keys.Right);
+        host.Press(Keys.Space);
+        host.Press(Keys.Space);
+        host.Do(() =>
+        {
+            Assert.Equal(Game1.Scene.Script, Game1.gameData.scene);
+            var keyNo = (int[])Field(Game1.itemWindow, "KeyNo");
+            Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { keyNo[1], keyNo[2], keyNo[3], keyNo[5], keyNo[6] });
+        });
+    }
+
+    private static object Field(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    [Fact]
     public void AHealSpellSpendsItsMpAndHealsTheTarget()
     {
         MenuInDungeon();
@@ -142,6 +165,35 @@ public class MenuTests
             Assert.Equal(80 + 8 * 8, Member(0).Atk);
             Assert.Equal(1, GameHost.Owned(1, 5));
         });
+    }
+
+    [Fact]
+    public void ThePreviewShowsAWeaponsBonusOverALowStatAndAMemberWithNoJobIsOfferedNoArmor()
+    {
+        MenuInDungeon((1, 1), (3, 1));
+        host.Do(() => { Member(0).Dex = 5; });
+        Entry(2);
+        host.Press(Keys.Space);
+        host.Press(Keys.Space);
+        Assert.Equal(10, host.Do(() => ((int[])Field(Game1.menuWindow, "PcBukiPlus2"))[0]));
+
+        host.Press(Keys.Escape);
+        host.Do(() => { Member(0).job = 0; });
+        host.Press(Keys.Down);
+        host.Press(Keys.Down);
+        host.Press(Keys.Space);
+        Assert.Empty(host.Do(() => (ArrayList)Field(Game1.menuWindow, "arrayItemEq")));
+    }
+
+    [Fact]
+    public void CancelOnAMembersStatusGoesBackToChoosingTheMember()
+    {
+        MenuInDungeon();
+        Entry(3);
+        host.Press(Keys.Space);
+        Assert.Equal(80, host.Do(() => Game1.menuWindow.prim));
+        host.Press(Keys.Escape);
+        Assert.Equal(70, host.Do(() => Game1.menuWindow.prim));
     }
 
     [Fact]
