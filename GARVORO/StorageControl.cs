@@ -117,7 +117,7 @@ namespace GARVORO
             StorageDevice storageDevice =
                 Guide.EndShowStorageDeviceSelector(ar);
             if (storageDevice == null) return;
-            StorageContainer container = storageDevice.OpenContainer("GARVOROData");
+            using StorageContainer container = storageDevice.OpenContainer("GARVOROData");
             switch (dataStatus)
             {
                 //システムデータのセーブ
@@ -218,7 +218,7 @@ namespace GARVORO
                 if (storageDevice != null)
                 {
                     FilePath = Path.Combine(container.Path, "systemdataOption.xml");
-                    FileStream stream = File.Open(FilePath, FileMode.Open, FileAccess.Read);
+                    using FileStream stream = File.Open(FilePath, FileMode.Open, FileAccess.Read);
 
                     XmlSerializer xs = new XmlSerializer(typeof(SystemDataOption));
                     Game1.systemDataOption = (SystemDataOption)xs.Deserialize(XmlReader.Create(stream));
@@ -254,7 +254,7 @@ namespace GARVORO
                 if (storageDevice != null)
                 {
                     FilePath = Path.Combine(container.Path, "systemdata.xml");
-                    FileStream stream = File.Open(FilePath, FileMode.Open, FileAccess.Read);
+                    using FileStream stream = File.Open(FilePath, FileMode.Open, FileAccess.Read);
 
                     XmlSerializer xs = new XmlSerializer(typeof(SystemData));
                     Game1.systemData = (SystemData)xs.Deserialize(XmlReader.Create(stream));
@@ -338,7 +338,7 @@ namespace GARVORO
                 }
 
 
-                FileStream stream = File.Open(FilePath, FileMode.OpenOrCreate, FileAccess.Read);
+                using FileStream stream = File.Open(FilePath, FileMode.OpenOrCreate, FileAccess.Read);
 
 
                 XmlSerializer xs = new XmlSerializer(typeof(GameData));

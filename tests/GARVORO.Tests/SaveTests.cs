@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using GARVORO;
 using Microsoft.Xna.Framework;
@@ -87,6 +89,34 @@ public class SaveTests
             Assert.Equal(1, Game1.gameData.map[8 * 20 + 1]);
             Assert.Equal(1, ((int[])Game1.gameData.dungeon.mapArrayList[0])[8 * 20 + 1]);
             Assert.Contains("ポーション", Game1.gameData.arrayItem.Cast<Item>().Select(i => i.wName));
+        });
+    }
+
+    [Fact]
+    public void ACorruptOptionSlotListOrSaveFileIsClosedSoItCanBeSavedOver()
+    {
+        host.NewGame();
+        host.SetParty(1, 3);
+        string folder = Path.Combine(host.SaveRoot, "GARVORO", "GARVOROData");
+        foreach (string file in new[] { "systemdataOption.xml", "systemdata.xml", "savedata1.xml" }) File.WriteAllText(Path.Combine(folder, file), "<");
+        host.Do(() =>
+        {
+            StorageControl.SystemLoadOption();
+            Assert.Equal(10, Game1.systemDataOption.optBGM);
+            StorageControl.SystemSaveOption();
+            StorageControl.SystemLoad();
+            StorageControl.SystemSave();
+            Game1.systemData.DataSelect = 0;
+            Game1.systemData.DataNo[0] = true;
+            Game1.gameData.scene = Game1.Scene.Load;
+        });
+        host.Hold(Keys.Space);
+        Assert.ThrowsAny<Exception>(() => host.Frames(2));
+        host.Hold();
+        host.Do(() =>
+        {
+            StorageControl.DataSave();
+            Game1.systemData.DataNo[0] = false;
         });
     }
 
