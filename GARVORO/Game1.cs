@@ -439,7 +439,7 @@ namespace GARVORO
 
 			gameData.TotalGold = 50;
 
-			aspectRatio = graphics.GraphicsDevice.Viewport.Width / graphics.GraphicsDevice.Viewport.Height;
+			aspectRatio = (float)graphics.GraphicsDevice.Viewport.Width / graphics.GraphicsDevice.Viewport.Height;
 
 
 			MessWindow = Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("gDunSys\\MessWindow");
