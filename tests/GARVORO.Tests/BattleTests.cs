@@ -18,25 +18,20 @@ public class BattleTests
         this.host = host;
     }
 
-    private static object Field(object o, string name)
-    {
-        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
     // The monsters on the field (Battle's private list), with their hit points.
     private static int[] MonsterHp()
     {
-        return ((ArrayList)Field(Game1.battle, "monsterArray")).Cast<object>().Select(m => (int)m.GetType().GetField("hp").GetValue(m)).ToArray();
+        return ((ArrayList)GameHost.Field(Game1.battle, "monsterArray")).Cast<object>().Select(m => (int)m.GetType().GetField("hp").GetValue(m)).ToArray();
     }
 
     private static void SetMonsterHp(int hp)
     {
-        foreach (object m in (ArrayList)Field(Game1.battle, "monsterArray")) m.GetType().GetField("hp").SetValue(m, hp);
+        foreach (object m in (ArrayList)GameHost.Field(Game1.battle, "monsterArray")) m.GetType().GetField("hp").SetValue(m, hp);
     }
 
     private static string[] Messages()
     {
-        return ((Queue)Field(Game1.battle, "battleMes2")).Cast<string>().Concat(((ArrayList)Field(Game1.battle, "battleMes")).Cast<string>()).ToArray();
+        return ((Queue)GameHost.Field(Game1.battle, "battleMes2")).Cast<string>().Concat(((ArrayList)GameHost.Field(Game1.battle, "battleMes")).Cast<string>()).ToArray();
     }
 
     // A new game in dungeon 1 fighting the given monsters, as #EV_BATTLE sets them, up to the first command.

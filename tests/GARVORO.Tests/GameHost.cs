@@ -102,6 +102,12 @@ public sealed class GameHost : IDisposable
         return Game1.gameData.arrayItem.Cast<Item>().Where(i => i.Type3 == type3 && i.wNo == no).Sum(i => i.Amount);
     }
 
+    // A private field of the game's object, read as the tests need it.
+    public static object Field(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
     // The party as #PC_SET forms it: character data numbers, leader first.
     public void SetParty(params int[] characterNos)
     {

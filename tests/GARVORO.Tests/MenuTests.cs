@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using GARVORO;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -92,14 +91,9 @@ public class MenuTests
         host.Do(() =>
         {
             Assert.Equal(Game1.Scene.Script, Game1.gameData.scene);
-            var keyNo = (int[])Field(Game1.itemWindow, "KeyNo");
+            var keyNo = (int[])GameHost.Field(Game1.itemWindow, "KeyNo");
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { keyNo[1], keyNo[2], keyNo[3], keyNo[5], keyNo[6] });
         });
-    }
-
-    private static object Field(object o, string name)
-    {
-        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
 
     [Fact]
@@ -175,14 +169,14 @@ public class MenuTests
         Entry(2);
         host.Press(Keys.Space);
         host.Press(Keys.Space);
-        Assert.Equal(10, host.Do(() => ((int[])Field(Game1.menuWindow, "PcBukiPlus2"))[0]));
+        Assert.Equal(10, host.Do(() => ((int[])GameHost.Field(Game1.menuWindow, "PcBukiPlus2"))[0]));
 
         host.Press(Keys.Escape);
         host.Do(() => { Member(0).job = 0; });
         host.Press(Keys.Down);
         host.Press(Keys.Down);
         host.Press(Keys.Space);
-        Assert.Empty(host.Do(() => (ArrayList)Field(Game1.menuWindow, "arrayItemEq")));
+        Assert.Empty(host.Do(() => (ArrayList)GameHost.Field(Game1.menuWindow, "arrayItemEq")));
     }
 
     [Fact]
