@@ -95,7 +95,6 @@ namespace GARVORO
                     if (Game1.keyInput("push", input, Game1.oldState, ms, Game1.mouseOldState))
                     {
                         this.ret2 = this.KeyNo;
-                        this.ret1 = 1;
                         this._MesFlg = false;
                         if (this.KeyNo == 1)
                         {
@@ -105,7 +104,6 @@ namespace GARVORO
                     if (Game1.keyInput("cancel", input, Game1.oldState, ms, Game1.mouseOldState))
                     {
                         this.ret2 = this.KeyNo;
-                        this.ret1 = 1;
                         this._MesFlg = false;
                     }
                     break;

@@ -226,14 +226,22 @@ public class MenuTests
     }
 
     [Fact]
-    public void ExitAsksFirstThenShowsThePartnersFarewell()
+    public void ExitAsksFirstANoGoesBackToTheWalkAndAYesShowsThePartnersFarewell()
     {
         MenuInDungeon();
         Entry(7);
         Assert.True(host.Do(() => Game1.mes.MesFlg));
         host.Press(Keys.Space);
         Assert.Equal(Game1.Scene.MenuWindow, host.Do(() => Game1.gameData.scene));
-        host.Press(Keys.Space);
+        host.Press(Keys.Escape);
+        host.Frames(10);
+        host.Do(() =>
+        {
+            Assert.Equal(Game1.Scene.Dungeon, Game1.gameData.scene);
+            Assert.False(Game1.gameData.scriptFlg);
+        });
+        host.Press(Keys.Escape);
+        Entry(7);
         host.Press(Keys.Down);
         host.Press(Keys.Space);
         host.Frames(2);
